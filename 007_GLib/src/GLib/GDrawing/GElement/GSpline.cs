@@ -1,0 +1,25 @@
+namespace GLib.GDrawing.GElement
+{
+   public class GSpline : GPointSeriesElement
+   {
+      public static GSpline CreateSpline()
+      {
+         GSpline newSpline = new GSpline();
+         return newSpline;
+      }
+
+      protected override void DrawPath()
+      {
+         // AddCurve draws a cardinal spline through the points, so it passes through every point.
+         Vector3[] points = GetPoints(GCoordinateSystem.Local);
+
+         MyPath.AddCurve(GElementBase.ToPointF(points));
+
+         // CloseFigure joins the last point back to the first.
+         if (m_Closed)
+         {
+            MyPath.CloseFigure();
+         }
+      }
+   }
+}
