@@ -8,6 +8,12 @@ namespace CMFAnalysisOutput
         private LorvaraCMFUnityFactorOutput() { }
 
         /// <summary>
+        /// Checks built with a name and value only are of undefined type.
+        /// </summary>
+        public LorvaraCMFUnityFactorOutput(string name,
+            double value) : this(name, value, LorvaraCMFUnityFactorType.UnDefined) { }
+
+        /// <summary>
         /// Checks built without an explicit flag are applicable.
         /// </summary>
         public LorvaraCMFUnityFactorOutput(string name,
@@ -92,6 +98,8 @@ namespace CMFAnalysisOutput
         NaturalFrequency,
         ImposedDef,
         InteractionAtInternalSpan,
-        Fire
+        Fire,
+        LECorGYIELD,
+        SmallerSatisfactory
     }
 }

@@ -341,7 +341,7 @@ namespace CMFReportGenerator.Builders.EC
             // self-weight deflection over the governing non-ponding limit, lLoad_cdLnPcrit.
             var unityFactor = new LorvaraCMFUnityFactorOutput("uf_cs_def1",
                 arrAnalysisOutput.cs_def1 / arrAnalysisOutput.lLoad_cdLnPcrit,
-                LorvaraCMFUnityFactorType.CONSTRUCTION_STAGE_SELF_WEIGHT_DEFLECTION);
+                LorvaraCMFUnityFactorType.DeckDefDuringConst);
             var passed = unityFactor.Passed;
             string compareLoc = passed ? " ≤ " : " > ";
             tableLoc.AddRow(string.Format("Max self weight deflection = {0} mm {1} {2} mm (UF={3})",
@@ -373,7 +373,7 @@ namespace CMFReportGenerator.Builders.EC
                 // against the construction stage limit lLoad_cdLPcrit.
                 unityFactor = new LorvaraCMFUnityFactorOutput("uf_cs_def",
                 arrAnalysisOutput.cs_def / arrAnalysisOutput.lLoad_cdLPcrit,
-                LorvaraCMFUnityFactorType.CONSTRUCTION_STAGE_SELF_WEIGHT_DEFLECTION);
+                LorvaraCMFUnityFactorType.DeckDefDuringConst);
                 passed = unityFactor.Passed;
                 string comparsion = passed ? " ≤ " : ">";
                 tableLoc.AddRow(string.Format("Max self weight deflection = {0} mm {1} {2} mm (UF={3})"
