@@ -65,7 +65,7 @@ namespace GLib.GDrawing.GElement
 
 			// When corners are rounded, break points are not applied.
 			if (this.CornersRadius > 0) {
-				Corners corners = new Corners (points, 5.0);
+				Corners corners = new Corners (points, m_CornersRadius);
 				corners.Execute (tempPath);
 			} else {
 
