@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GGraphCore=GLib.GGraph.ZedGraph;
+using GGraphCore=ZedGraph;
 using GGraphItem = GLib.GGraph.GGraphItem;
 using System.Drawing;
 using System.Drawing.Drawing2D;

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using GLib.GGraph ;
+using GGraphCore = ZedGraph ;
 
 namespace GLib.GGraph
 {

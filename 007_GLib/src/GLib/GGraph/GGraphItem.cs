@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GGraphCore=GLib.GGraph.ZedGraph;
+using GGraphCore=ZedGraph;
 using GGraphCanvas=GLib.GGraph.GGraphCanvas;
 using System.Drawing;
 
