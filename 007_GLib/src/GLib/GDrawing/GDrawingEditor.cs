@@ -58,6 +58,7 @@ namespace GLib.GDrawing
             this.Bounds = DefaultFormBounds;
 			
             m_ScrollableControl = new GCoreX.Components.PScrollableControl(m_Canvas);
+            m_ScrollableControl.ScrollDirector = new DocumentScrollDirector();
             // The setter writes to m_ScrollableControl, so this must stay after the control is
             // created on the line above.
             AutoScrollCanvas = false;//has an annoying scroll bar appear 
