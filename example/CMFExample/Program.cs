@@ -216,8 +216,8 @@ namespace CMFExample
             o.cs_udlT = 6.4; o.cs_Va = o.Va1 = 6.0; o.Va3 = 7.5; o.cs_Vr = 40; o.cs_Pw = 18;
             o.cs_Map = 3.3; o.cs_MrP = 5.5; o.cs_ManW = o.cs_Man = 3.0; o.cs_MrN = 5.0; o.cs_xmP = 1.5;
             o.cs_VaW = 8; o.CS_VaMW = 7.5; o.cs_VaMMaxOverallShear = 7.5; o.cs_VaWMaxReac = 8; o.cs_ManWMaxReac = 3.0;
-            o.cs_ManWMaxIntermShear = 4.6; o.cs_VAMWMaxIntermShear = 7.4;
-            o.cs_VaSLS = 8.5; o.cs_VaSLSMaxHog = 8.5; o.cs_ManSLS = 3.4; o.cs_ManSLSMaxReact = 3.4;
+            o.cs_ManWMaxIntermShear = 3.0; o.cs_VAMWMaxIntermShear = 7.4;
+            o.cs_VaSLS = 8.5; o.cs_VaSLSMaxHog = 8.5; o.cs_ManSLS = 2.4; o.cs_ManSLSMaxReact = 2.4;
             o.cs_def = 9.0; o.cs_def1 = 8.5;
             o.DeckVerticalShearUF = new LorvaraCMFUnityFactorOutput("Vertical shear", (doubleSpan ? 7.5 : 6.0) / 40, LorvaraCMFUnityFactorType.DeckVerticalShear);
             o.DeckWebCrushingUF = new LorvaraCMFUnityFactorOutput("Web crushing", (doubleSpan ? 8.0 : 6.0) / 18, LorvaraCMFUnityFactorType.DeckWebCrushing);
@@ -228,8 +228,8 @@ namespace CMFExample
             o.ufs_dd1 = new LorvaraCMFUnityFactorOutput("Hogging and shear", 3.0 / 5.0 + (1 - 2.4 / 5.0) * (2 * 7.5 / 40 - 1), LorvaraCMFUnityFactorType.MomentShearInteraction, doubleSpan);
             o.ufs_dd2 = new LorvaraCMFUnityFactorOutput("Shear and hogging", 3.0 / 5.0 + (1 - 2.4 / 5.0) * (2 * 7.4 / 40 - 1), LorvaraCMFUnityFactorType.MomentShearInteraction, doubleSpan);
             o.MomentShearInteractionUF = new LorvaraCMFUnityFactorOutput("Moment and shear", 3.0 / 5.0 + (1 - 2.4 / 5.0) * (2 * 7.5 / 40 - 1), LorvaraCMFUnityFactorType.MomentShearInteraction, doubleSpan);
-            o.ufs_i21 = new LorvaraCMFUnityFactorOutput("SLS hogging", (8.5 / 18 + 3.4 / 5.0) / (0.9 * 1.25), LorvaraCMFUnityFactorType.InteractionAtInternalSpan, doubleSpan);
-            o.ufs_i2 = new LorvaraCMFUnityFactorOutput("SLS reaction", (8.5 / 18 + 3.4 / 5.0) / (0.9 * 1.25), LorvaraCMFUnityFactorType.InteractionAtInternalSpan, doubleSpan);
+            o.ufs_i21 = new LorvaraCMFUnityFactorOutput("SLS hogging", (8.5 / 18 + 2.4 / 5.0) / (0.9 * 1.25), LorvaraCMFUnityFactorType.InteractionAtInternalSpan, doubleSpan);
+            o.ufs_i2 = new LorvaraCMFUnityFactorOutput("SLS reaction", (8.5 / 18 + 2.4 / 5.0) / (0.9 * 1.25), LorvaraCMFUnityFactorType.InteractionAtInternalSpan, doubleSpan);
 
             // Normal stage
             o.ns_Va = 14; o.ns_vc = 0.6; o.ns_Vr = 60; o.ns_Lv = 0.75; o.ns_Vas = 10.5;
@@ -237,10 +237,11 @@ namespace CMFExample
             o.ns_def = 3.1; o.ns_defA = 1.2; o.ns_defpr = 0; o.ns_defD = 4.2;
             o.VertShear_nu_min = 0.35; o.VertShear_bw = 550; o.VertShear_dp = 100; o.VertShear_C_Rdc = 0.12; o.VertShear_k = 2.0; o.VertShear_rho_l = 0.02;
             o.punch_failLoad = "Plant (7.0 kN)"; o.punch_shearA = 90000; o.punch_ShearA_conc = 36000; o.punch_ShearA_control = 90000;
-            o.punch_punchVMax = 7.0; o.punch_punchVdes = 29.2; o.punch_nu_Rdmax = 4.5; o.punch_nu_Rdc = 0.45;
+            // Punching is checked on stresses (N/mm²) to BS5950 and on loads (kN) to Eurocode.
+            o.punch_punchVMax = ec ? 7.0 : 0.11; o.punch_punchVdes = ec ? 29.2 : 0.45; o.punch_nu_Rdmax = 4.5; o.punch_nu_Rdc = 0.45;
             o.SlabVerticalShearUF = new LorvaraCMFUnityFactorOutput("Vertical shear", 14 / 60.0, LorvaraCMFUnityFactorType.SlabVerticalShear);
             o.SlabShearBondUF = new LorvaraCMFUnityFactorOutput("Shear bond", 10.5 / 30, LorvaraCMFUnityFactorType.SlabShearBond);
-            o.SlabShearPunchUF = new LorvaraCMFUnityFactorOutput("Punching shear", 7.0 / 29.2, LorvaraCMFUnityFactorType.SlabShearPunch);
+            o.SlabShearPunchUF = new LorvaraCMFUnityFactorOutput("Punching shear", o.punch_punchVMax / o.punch_punchVdes, LorvaraCMFUnityFactorType.SlabShearPunch);
             o.SlabBendingUF = new LorvaraCMFUnityFactorOutput("Bending", 10.5 / 36, LorvaraCMFUnityFactorType.SlabBending);
             o.NaturalFrequencyUF = new LorvaraCMFUnityFactorOutput("Natural frequency", 5 / (18 / Math.Sqrt(4.2)), LorvaraCMFUnityFactorType.NaturalFrequency);
 
