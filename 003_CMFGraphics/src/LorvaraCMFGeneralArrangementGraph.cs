@@ -41,7 +41,7 @@ namespace CMFGraphics
                 {
                     double px = x + spans[s] * i / (props + 1);
                     AddRectangle(px - pw / 2, h, pw, post, Color.DimGray, Color.White);
-                    AddText(string.Format("prop {0} mm", pw), px, widthRow);
+                    AddText(string.Format("{0} mm", pw), px, widthRow);
                 }
                 AddDimension(x, spanRow, x + spans[s], spanRow);
                 AddText(string.Format("{0:0.00} m", spans[s] / 1000), x + spans[s] / 2, spanRow + m_FontSize);

@@ -27,7 +27,7 @@ namespace CMFGraphics
         /// </summary>
         public Image ToImage(float scale = 1f)
         {
-            DrawingCanvas.ZoomToFit();
+            Fit();
             return DrawingCanvas.Camera.ToImage((int)Math.Ceiling(Width * scale), (int)Math.Ceiling(Height * scale), Brushes.White);
         }
 
@@ -106,7 +106,17 @@ namespace CMFGraphics
 
         protected void EndView()
         {
+            Fit();
+        }
+
+        /// <summary>
+        /// Zooms the drawing to fit the control, less a margin.
+        /// </summary>
+        private void Fit()
+        {
             DrawingCanvas.ZoomToFit();
+            RectangleF view = DrawingCanvas.Camera.ViewBounds;
+            DrawingCanvas.Camera.ScaleViewBy(0.92f, view.X + view.Width / 2, view.Y + view.Height / 2);
         }
     }
 }
