@@ -11,23 +11,23 @@ namespace CMFGraphics
     /// </summary>
     public class LorvaraCMFCrossSectionGraph : LorvaraCMFGraphBase
     {
-        private const double m_Pitch = 300;
-        private const int m_Pitches = 2;
+        private const double Pitch = 300;
+        private const int Pitches = 2;
 
         public void UpdateView(LorvaraCMFModelData model)
         {
             BeginView(18);
             double h = model.SlabData.Depth;
             double dp = model.GetProfileDepth();
-            double w = m_Pitch * m_Pitches;
+            double w = Pitch * Pitches;
 
             // sheet: per pitch half a crest, a web down, the trough, a web up, half a crest
             var sheet = new List<PointF>();
-            for (int i = 0; i < m_Pitches; i++)
+            for (int i = 0; i < Pitches; i++)
             {
-                double x0 = i * m_Pitch;
+                double x0 = i * Pitch;
                 foreach (double[] p in new[] { new[] { 0, h - dp }, new[] { 0.2, h - dp }, new[] { 0.3, h }, new[] { 0.7, h }, new[] { 0.8, h - dp }, new[] { 1, h - dp } })
-                    sheet.Add(new PointF((float)(x0 + p[0] * m_Pitch), (float)p[1]));
+                    sheet.Add(new PointF((float)(x0 + p[0] * Pitch), (float)p[1]));
             }
             var concrete = new List<PointF> { new PointF(0, 0), new PointF((float)w, 0) };
             for (int i = sheet.Count - 1; i >= 0; i--)
@@ -56,8 +56,8 @@ namespace CMFGraphics
             if (model.IsBarApplicable())
             {
                 double axis = model.BarData.AxisDistance;
-                for (int i = 0; i < m_Pitches; i++)
-                    AddCircle((i + 0.5) * m_Pitch, h - axis, model.BarData.Diameter.Value, Color.DarkRed);
+                for (int i = 0; i < Pitches; i++)
+                    AddCircle((i + 0.5) * Pitch, h - axis, model.BarData.Diameter.Value, Color.DarkRed);
                 AddText(string.Format("Bar {0} mm, axis distance {1} mm", model.BarData.Diameter, axis), w / 2, h + 3 * m_FontSize);
             }
 
