@@ -232,8 +232,8 @@ namespace GCoreX.Events
 	using GCoreX.Handles;
 
 	/// <summary>
-	/// Selects children of the selectable parents: a press on one selects it (Ctrl toggles it into
-	/// the selection), a press on empty space drags a marquee that selects every child it touches.
+	/// Selects children of the selectable parents: a press on one selects it alone (an option press
+	/// toggles it in the selection), a press on empty space drags a marquee that selects every child it touches.
 	/// Selected nodes carry bounds handles.
 	/// </summary>
 	public class PSelectionEventHandler : PBasicInputEventHandler
@@ -297,9 +297,8 @@ namespace GCoreX.Events
 			for (PNode n = node; n != null; n = n.Parent)
 			{
 				PLayer l = n as PLayer;
-				if (l != null && l.Root != null)
-					foreach (PNode c in l.Root.ChildrenReference)
-						if (c is PCamera && ((PCamera)c).LayersReference.Contains(l)) return (PCamera)c;
+				if (l != null && l.CamerasReference.Count > 0)
+					return l.CamerasReference[0];
 			}
 			return null;
 		}
@@ -322,7 +321,7 @@ namespace GCoreX.Events
 				{
 					if (IsSelected(picked)) Unselect(picked); else Select(picked);
 				}
-				else if (!IsSelected(picked))
+				else
 				{
 					UnselectAll();
 					Select(picked);

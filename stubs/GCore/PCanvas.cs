@@ -83,7 +83,13 @@ namespace GCore
 
 		#region Input
 		PointF ToPoint(int x, int y) { return new PointF(x, y); }
-		PPickPath PickAt(PointF p) { return m_Camera.Pick(p); }
+		/// <summary>The pick path under the point; outside the camera it holds the camera alone.</summary>
+		PPickPath PickAt(PointF p)
+		{
+			PPickPath path = m_Camera.Pick(p);
+			if (path.PickedNode == null) path.PushNode(m_Camera);
+			return path;
+		}
 
 		/// <summary>Delivers the event along the path (picked node first) and then to the canvas listeners.</summary>
 		protected void Dispatch(PInputEventArgs e)
@@ -189,9 +195,16 @@ namespace GCore
 			m_MousePath = null;
 		}
 
+		/// <summary>Key and focus events go to the path under the mouse, or to the camera alone.</summary>
 		PPickPath KeyPath
 		{
-			get { return m_MousePath ?? PickAt(new PointF(-1, -1)); }
+			get
+			{
+				if (m_MousePath != null) return m_MousePath;
+				PPickPath path = new PPickPath(m_Camera, PointF.Empty);
+				path.PushNode(m_Camera);
+				return path;
+			}
 		}
 
 		protected override void OnKeyDown(KeyEventArgs e)

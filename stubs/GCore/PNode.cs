@@ -210,8 +210,13 @@ namespace GCore
 		/// <summary>Tells the root, and through it the canvases, that the picture changed.</summary>
 		public virtual void InvalidatePaint()
 		{
-			PRoot root = Root;
-			if (root != null) root.OnPaintInvalidated();
+			PNode top = this;
+			while (top.m_Parent != null) top = top.m_Parent;
+			if (top is PRoot)
+				((PRoot)top).OnPaintInvalidated();
+			else if (top is PLayer)
+				foreach (PCamera c in ((PLayer)top).CamerasReference.ToArray())
+					c.InvalidatePaint();
 		}
 		#endregion
 
