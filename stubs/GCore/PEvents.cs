@@ -120,9 +120,10 @@ namespace GCore.Event
 			MouseDown, MouseUp, MouseMove, MouseDrag, MouseEnter, MouseLeave, MouseWheel,
 			DragEnter, DragLeave, DragOver, DragDrop, GotFocus, LostFocus;
 
+		/// <summary>Takes every event, handled or not; subclasses narrow it down.</summary>
 		public virtual bool DoesAcceptEvent(PInputEventArgs e)
 		{
-			return !e.Handled || e.IsFocusEvent || e.IsMouseEnterOrMouseLeave;
+			return true;
 		}
 
 		public virtual void OnEvent(object sender, PInputEventArgs e)
