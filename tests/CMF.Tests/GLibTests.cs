@@ -18,6 +18,13 @@ using Xunit;
 
 namespace CMF.Tests
 {
+    // WinForms and libgdiplus under Mono are not safe to drive from parallel test threads.
+    [CollectionDefinition("GLib", DisableParallelization = true)]
+    public class GLibCollection
+    {
+    }
+
+    [Collection("GLib")]
     public class GLibTests
     {
         private static int DarkPixels(Image image, Rectangle area)
