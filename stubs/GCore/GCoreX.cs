@@ -18,12 +18,10 @@ namespace GCoreX.Components
 	public class PDefaultScrollDirector
 	{
 		protected PCamera camera;
-		protected PScrollableControl scrollableControl;
 		protected bool scrollInProgress;
 
 		public virtual void Install(PScrollableControl control, PCamera camera)
 		{
-			this.scrollableControl = control;
 			this.camera = camera;
 		}
 
@@ -88,10 +86,6 @@ namespace GCoreX.Components
 			m_Canvas.Root.PaintInvalidated += delegate { if (m_Scrollable) UpdateScrollbars(); };
 			ScrollDirector = new PDefaultScrollDirector();
 		}
-
-		public PCanvas Canvas { get { return m_Canvas; } }
-		public HScrollBar HorizontalScrollBar { get { return m_HBar; } }
-		public VScrollBar VerticalScrollBar { get { return m_VBar; } }
 
 		public PDefaultScrollDirector ScrollDirector
 		{

@@ -31,7 +31,6 @@ namespace GCore.Activities
 		public long StartTime { get { return m_StartTime; } set { m_StartTime = value; m_NextStepTime = value; } }
 		public long StopTime { get { return m_StartTime + TotalDuration; } }
 		protected virtual long TotalDuration { get { return m_Duration; } }
-		public bool IsStepping { get { return m_Stepping; } }
 		/// <summary>Animations make the scheduler repaint after each step.</summary>
 		public virtual bool IsAnimation { get { return false; } }
 
@@ -79,8 +78,6 @@ namespace GCore.Activities
 			m_Mode = mode;
 		}
 
-		public int LoopCount { get { return m_LoopCount; } set { m_LoopCount = value; } }
-		public ActivityMode Mode { get { return m_Mode; } set { m_Mode = value; } }
 		protected override long TotalDuration { get { return Duration * Math.Max(m_LoopCount, 1); } }
 
 		public abstract void SetRelativeTargetValue(float zeroToOne);

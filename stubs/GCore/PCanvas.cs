@@ -244,7 +244,7 @@ namespace GCore
 		{
 			PointF p = e == null ? KeyPath.CanvasPoint : (PointF)PointToClient(new Point(e.X, e.Y));
 			Keys mods = e == null ? Keys.None : (Keys)(((e.KeyState & 4) != 0 ? (int)Keys.Shift : 0) | ((e.KeyState & 8) != 0 ? (int)Keys.Control : 0) | ((e.KeyState & 32) != 0 ? (int)Keys.Alt : 0));
-			Dispatch(new PInputEventArgs(this, PickAt(p), type, p, mods).SetDrag(e));
+			Dispatch(new PInputEventArgs(this, PickAt(p), type, p, mods));
 		}
 		protected override void OnDragEnter(DragEventArgs e) { base.OnDragEnter(e); DispatchDrag(PInputType.DragEnter, e); }
 		protected override void OnDragOver(DragEventArgs e) { base.OnDragOver(e); DispatchDrag(PInputType.DragOver, e); }

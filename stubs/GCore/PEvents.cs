@@ -40,7 +40,6 @@ namespace GCore.Event
 		Keys m_KeyData;
 		Keys m_Modifiers;
 		char m_KeyChar;
-		DragEventArgs m_DragEventArgs;
 		PNode m_ListenerNode;
 
 		public PInputEventArgs(PCanvas canvas, PPickPath path, PInputType type, PointF canvasPosition, Keys modifiers)
@@ -59,11 +58,6 @@ namespace GCore.Event
 		internal PInputEventArgs SetKey(Keys keyData, char keyChar)
 		{
 			m_KeyData = keyData; m_KeyChar = keyChar; m_Modifiers = keyData & Keys.Modifiers;
-			return this;
-		}
-		internal PInputEventArgs SetDrag(DragEventArgs e)
-		{
-			m_DragEventArgs = e;
 			return this;
 		}
 		internal PNode ListenerNode { set { m_ListenerNode = value; } }
@@ -96,7 +90,6 @@ namespace GCore.Event
 		public bool Shift { get { return (m_Modifiers & Keys.Shift) == Keys.Shift; } }
 		public bool Alt { get { return (m_Modifiers & Keys.Alt) == Keys.Alt; } }
 		public bool Control { get { return (m_Modifiers & Keys.Control) == Keys.Control; } }
-		public DragEventArgs DragDropEventArgs { get { return m_DragEventArgs; } }
 
 		public bool IsKeyEvent { get { return m_Type == PInputType.KeyDown || m_Type == PInputType.KeyUp; } }
 		public bool IsKeyPressEvent { get { return m_Type == PInputType.KeyPress; } }
@@ -216,9 +209,6 @@ namespace GCore.Event
 		float m_StartScale;
 		bool m_Zooming;
 
-		public float MinScale { get; set; } = 0f;
-		public float MaxScale { get; set; } = float.MaxValue;
-
 		public override bool DoesAcceptEvent(PInputEventArgs e)
 		{
 			return base.DoesAcceptEvent(e) && e.IsMouseEvent && (e.Button == MouseButtons.Right || (m_Zooming && e.Type == PInputType.MouseUp));
@@ -239,8 +229,7 @@ namespace GCore.Event
 			PCamera c = e.Camera;
 			float dx = e.CanvasPosition.X - m_PressX;
 			float newScale = m_StartScale * (1 + 0.001f * dx * 5);
-			newScale = Math.Max(Math.Max(newScale, MinScale), m_StartScale * 0.01f);
-			newScale = Math.Min(newScale, MaxScale);
+			newScale = Math.Max(newScale, m_StartScale * 0.01f);
 			c.ScaleViewBy(newScale / c.ViewScale, m_ViewZoomPoint.X, m_ViewZoomPoint.Y);
 			e.Handled = true;
 		}

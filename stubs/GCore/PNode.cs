@@ -359,12 +359,6 @@ namespace GCore
 			layer.CamerasReference.Add(this);
 			InvalidatePaint();
 		}
-		public void RemoveLayer(PLayer layer)
-		{
-			m_Layers.Remove(layer);
-			layer.CamerasReference.Remove(this);
-			InvalidatePaint();
-		}
 
 		public PMatrix ViewMatrix
 		{

@@ -29,7 +29,6 @@ namespace GCore.Util
 		public float OffsetY { get { return (float)dy; } set { dy = value; } }
 		public float Scale { get { return (float)Math.Sqrt(Math.Abs(m11 * m22 - m12 * m21)); } }
 		public float Rotation { get { return (float)(Math.Atan2(m12, m11) * 180 / Math.PI); } }
-		public bool IsInvertible { get { return Math.Abs(m11 * m22 - m12 * m21) > 1e-12; } }
 
 		public PMatrix Clone() { return new PMatrix(m11, m12, m21, m22, dx, dy); }
 		public void Reset() { m11 = 1; m12 = 0; m21 = 0; m22 = 1; dx = 0; dy = 0; }
