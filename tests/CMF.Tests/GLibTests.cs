@@ -92,6 +92,11 @@ namespace CMF.Tests
             // Placed by its offset: fixed-height texts scale about their own origin.
             text.OffsetTo(1500, 1500, GCoordinateSystem.Global);
             canvas.AddChild(text);
+            GLayer layer = canvas.AddLayer();
+            var far = GCircle.CreateCircle();
+            far.SetCenter(3000, 1100, GCoordinateSystem.Global);
+            far.Diameter = 200;
+            canvas.AddChild(far, layer);
 
             canvas.ZoomToFit();
 
@@ -99,7 +104,7 @@ namespace CMF.Tests
             RectangleF view = canvas.Camera.ViewBounds;
             Assert.True(canvas.Camera.ViewScale < 1);
             Assert.True(view.Contains(RectangleF.Inflate(drawing, -1, -1)));
-            Assert.True(drawing.Width > 1000);
+            Assert.InRange(drawing.Right, 3099, 3102);
             // The fixed-height text is scaled against the zoom so it keeps its screen size.
             Assert.Equal(1 / canvas.Camera.ViewScale, text.GetFullBounds(GCoordinateSystem.Local).Width / text.GetBounds(GCoordinateSystem.Local).Width, 2);
 
@@ -296,7 +301,7 @@ namespace CMF.Tests
         }
 
         [Fact]
-        public void RealUnitsAreScaledToGraphicUnitsAndNearestPointProjectsOnTheLine()
+        public void RealUnitsAndTextScaleAreAppliedAndNearestPointProjectsOnTheLine()
         {
             GDrawingCanvas canvas = Editor().DrawingCanvas;
             canvas.UsedUnit = GDrawingCanvas.GUsedUnit.Real;
@@ -307,6 +312,12 @@ namespace CMF.Tests
             line.SetEndPoint(0.5, 0.2, GCoordinateSystem.Global);
 
             Assert.Equal(0.4, line.GetLength(), 6);
+            var text = GText.CreateText();
+            text.Text = "scaled";
+            canvas.AddChild(text);
+            double height = text.GetBounds(GCoordinateSystem.Local).Height;
+            canvas.TextScale = 2;
+            Assert.InRange(text.GetBounds(GCoordinateSystem.Local).Height / height, 1.8, 2.2);
             Assert.Equal(0.1, line.GetStartPoint(GCoordinateSystem.Global).X, 6);
             Assert.InRange(canvas.Layer.ChildrenReference.Single(n => n.Tag == line).FullBounds.Left, 99, 100);
             Vector3 nearest = line.GetNearestPointOnEntity(new Vector3(0.3, 0.7), GCoordinateSystem.Global);
