@@ -10,7 +10,6 @@ namespace GLib.GDrawing.GElement
 		LeftTop = 1,
 		RightTop = 2,
 		LeftBottom = 4,
-		RightBottom = 8,
-		All = LeftTop | RightTop | LeftBottom | RightBottom
+		RightBottom = 8
 	}
 }
