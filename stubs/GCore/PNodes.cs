@@ -127,6 +127,7 @@ namespace GCore.Nodes
 		{
 			StringFormat f = new StringFormat();
 			f.Alignment = m_TextAlignment;
+			if (m_ConstrainWidthToTextWidth) f.FormatFlags = StringFormatFlags.NoWrap | StringFormatFlags.NoClip;
 			return f;
 		}
 
