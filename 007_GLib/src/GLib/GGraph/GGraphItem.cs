@@ -182,10 +182,7 @@ namespace GLib.GGraph
                     this.m_IsMinorStepVisible = value;
                     if (this.m_WrappedAxis != null)
                     {
-                        // After binding, this toggles the minor grid, while SetAxisInfo maps the
-                        // same flag onto MinorTic.IsAllTics, so the two paths touch different
-                        // parts of the axis.
-                        this.m_WrappedAxis.MinorGrid.IsVisible = value;
+                        this.m_WrappedAxis.MinorTic.IsAllTics = value;
                     }
                 }
             }
@@ -375,8 +372,7 @@ namespace GLib.GGraph
             SetTitleInfo(text, null, color, visible);
         }
         /// <summary>
-        /// The title colour only takes effect through the new font spec, so with a null font both
-        /// font and colour stay as they were.
+        /// With a null font the title keeps its font and only takes the colour.
         /// </summary>
         public void SetTitleInfo(String text, Font font, Color color, bool visible)
         {
@@ -385,6 +381,7 @@ namespace GLib.GGraph
             {
                 this.m_WrappedGraphPane.Title.FontSpec = new GGraphCore.FontSpec(font.FontFamily.Name, font.Size, color, font.Bold, font.Italic, font.Underline);
             }
+            this.m_WrappedGraphPane.Title.FontSpec.FontColor = color;
             this.m_WrappedGraphPane.Title.IsVisible = visible;
         }
         /// <summary>
@@ -409,17 +406,18 @@ namespace GLib.GGraph
             axis.IsVisible = info.Visible;
             axis.Scale.IsReverse = info.ReverseScale;
             axis.MinorTic.IsAllTics = info.IsMinorStepVisible;
-            // With no font, both font and colour are left at the engine defaults, and the 180
-            // degree title angle for a reversed scale is not applied either.
+            // With no font, the title keeps the engine's font but still takes the colour and the
+            // 180 degree angle of a reversed scale.
             if (info.Font != null)
             {
                 axis.Title.FontSpec = new GGraphCore.FontSpec(info.Font.FontFamily.Name, info.Font.Size, info.Color, info.Font.Bold, info.Font.Italic, info.Font.Underline);
                 // A new FontSpec would otherwise show its default border around the axis title.
                 axis.Title.FontSpec.Border.IsVisible = false;
-                if (axis.Scale.IsReverse)
-                {
-                    axis.Title.FontSpec.Angle = 180.0f;
-                }
+            }
+            axis.Title.FontSpec.FontColor = info.Color;
+            if (axis.Scale.IsReverse)
+            {
+                axis.Title.FontSpec.Angle = 180.0f;
             }
             if (info.MaxScale != Double.MaxValue)
             {
