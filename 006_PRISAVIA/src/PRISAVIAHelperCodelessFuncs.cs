@@ -34,9 +34,8 @@ namespace PRISAVIA
 
         public static void calcNSLeff(float beam_span, float Support_width, modGLB.typeofdeck_index deck_type, float deck_bearing, float slab_h, float deck_yp, ref float Leff_N, ref float clear_span)
         {
-            // The clear span subtracts the global modGLB.SupWidth (mm), not the Support_width
-            // argument. Beam_span is in m.
-            clear_span = beam_span - modGLB.SupWidth / 1000f;
+            // The clear span subtracts the Support_width argument (mm). Beam_span is in m.
+            clear_span = beam_span - Support_width / 1000f;
             if (deck_type == modGLB.typeofdeck_index.Deep_Deck)
                 Leff_N = Math.Min(beam_span, clear_span + deck_bearing / 1000f);
             else

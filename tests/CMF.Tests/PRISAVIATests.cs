@@ -23,13 +23,13 @@ namespace CMF.Tests
         }
 
         [Fact]
-        public void NormalStageEffectiveLengthUsesTheGlobalSupportWidth()
+        public void NormalStageEffectiveLengthUsesItsSupportWidth()
         {
             modGLB.SupWidth = 200;
             float leff = 0, clear = 0;
-            PRISAVIAHelperCodelessFuncs.calcNSLeff(4f, 100f, modGLB.typeofdeck_index.Shallow_Deck, 0f, 150f, 30f, ref leff, ref clear);
-            Assert.Equal(3.8f, clear, 5);
-            Assert.Equal(3.92f, leff, 5);
+            PRISAVIAHelperCodelessFuncs.calcNSLeff(4f, 300f, modGLB.typeofdeck_index.Shallow_Deck, 0f, 150f, 30f, ref leff, ref clear);
+            Assert.Equal(3.7f, clear, 5);
+            Assert.Equal(3.82f, leff, 5);
             PRISAVIAHelperCodelessFuncs.calcNSLeff(4f, 100f, modGLB.typeofdeck_index.Deep_Deck, 300f, 150f, 30f, ref leff, ref clear);
             Assert.Equal(4f, leff, 5);
         }
