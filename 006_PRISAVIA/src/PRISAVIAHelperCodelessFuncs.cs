@@ -132,11 +132,10 @@ namespace PRISAVIA
                 modGLB.Mesh.A = (float)M_Areas[6];
             }
 
-            SelectMesh = modGLB.Mesh.type;
-            // The type chosen here can change after this call, since getMeshdia doubles
-            // single-layer types when Mesh.layer is not 1. For example, A393 becomes 2xA393 with A
-            // = 786. The value returned is the name from before that rename.
+            // getMeshdia doubles single-layer types when Mesh.layer is not 1. For example, A393
+            // becomes 2xA393 with A = 786. The value returned is the name after that rename.
             getMeshdia();
+            SelectMesh = modGLB.Mesh.type;
             return SelectMesh;
         }
 

@@ -60,7 +60,7 @@ namespace CMF.Tests
             Assert.Equal(8f, modGLB.Mesh.dia);
 
             modGLB.Mesh.layer = 2;
-            Assert.Equal("A393", PRISAVIAHelperCodelessFuncs.SelectMesh(300f));
+            Assert.Equal("2xA393", PRISAVIAHelperCodelessFuncs.SelectMesh(300f));
             Assert.Equal("2xA393", modGLB.Mesh.type);
             Assert.Equal(786f, modGLB.Mesh.A);
 
