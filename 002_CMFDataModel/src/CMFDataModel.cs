@@ -440,9 +440,7 @@ namespace CMFDataModel
         }
         public static bool IsFibreSelected(this LorvaraCMFModelData model)
         {
-            // Fibre counts as selected only under Eurocode, even if the reinforcement type says
-            // Fibre under BS5950.
-            return IsEurocode(model) && model.ReinforcementData.ReinforcementType == LorvaraCMFReinforcementType.Fibre;
+            return model.ReinforcementData.ReinforcementType == LorvaraCMFReinforcementType.Fibre;
         }
 
         /// <summary>

@@ -44,7 +44,7 @@ namespace CMF.Tests
             model.ReinforcementData.FibreType = LorvaraCMFFibreType.PleaseSelect;
             Assert.False(model.IsFibreTypeSelected());
             model.DesignCode = LorvaraCMFDesignCode.BS5950;
-            Assert.False(model.IsFibreSelected());
+            Assert.True(model.IsFibreSelected());
             Assert.True(model.IsFibreTypeSelected());
             Assert.True(model.IsFibreDosageApplicable());
 
