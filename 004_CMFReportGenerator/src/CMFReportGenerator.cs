@@ -56,8 +56,7 @@ namespace CMFReportGenerator
         }
 
         /// <summary>
-        /// This replaces any earlier image with the same name, so a name is never stored twice. It
-        /// writes to m_EmbeddedImages, not to Report.EmbeddedImages, which GenerateReport fills.
+        /// This replaces any earlier image with the same name, so a name is never stored twice.
         /// </summary>
         public void AddEmbeddedImage(System.Drawing.Image image, string imageName)
         {
@@ -76,6 +75,12 @@ namespace CMFReportGenerator
             // The embedded images must exist before Build, because AddImage quietly skips any name
             // that is not already in Report.EmbeddedImages.
             CreateEmbeddedImages();
+            // Images added by the caller replace any drawn image or logo of the same name.
+            foreach (EmbeddedImage image in m_EmbeddedImages.Collection)
+            {
+                Report.EmbeddedImages.Remove(image.Name);
+                Report.AddEmbeddedImage(image);
+            }
             Build();
 
             stream = new MemoryStream();
@@ -104,8 +109,8 @@ namespace CMFReportGenerator
 
         private void Build()
         {
-            // Models that are not analysed get no section at all. CreateEmbeddedImages still loops
-            // over every model, but it only draws the diagrams for analysed ones.
+            // Models that are not analysed get no section at all, and CreateEmbeddedImages draws
+            // nothing for them.
             for (int i = 0; i < ReportedModels.Length; i++)
             {
                 LorvaraCMFModelData modelData = ReportedModels[i];
@@ -399,6 +404,8 @@ namespace CMFReportGenerator
         {
             foreach (LorvaraCMFModelData modelData in ReportedModels)
             {
+                if (modelData.IsAnalysed() == false)
+                { continue; }
                 LorvaraCMFGDAOutput analysisOutput = LorvaraReportHelper.GetAnalysisOutput(modelData);
 
                 CMFGraphics.LorvaraCMFCrossSectionGraph slabGraph = new CMFGraphics.LorvaraCMFCrossSectionGraph();

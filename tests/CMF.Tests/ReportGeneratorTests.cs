@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
@@ -109,11 +111,18 @@ namespace CMF.Tests
 
         private static Result Run(LorvaraCMFReportingOptions options, params LorvaraCMFModelData[] models)
         {
+            return Run(options, g => { }, models);
+        }
+
+        private static Result Run(LorvaraCMFReportingOptions options, Action<LorvaraCMFReportGenerator> prepare, params LorvaraCMFModelData[] models)
+        {
             LorvaraReportHelper.Options = options;
             var project = new LorvaraCMFProject { Name = "Riverside" };
             project.Details.Location = "Leeds";
             var viewer = new LocalReport();
-            new LorvaraCMFReportGenerator(viewer) { Project = project, FileName = "calc.cmf", ReportedModels = models }.Run();
+            var generator = new LorvaraCMFReportGenerator(viewer) { Project = project, FileName = "calc.cmf", ReportedModels = models };
+            prepare(generator);
+            generator.Run();
             viewer.ReportDefinition.Position = 0;
             var def = XDocument.Load(viewer.ReportDefinition).Root;
             return new Result { Viewer = viewer, Definition = def, Sections = def.Descendants(R + "ReportSection").ToList() };
@@ -208,10 +217,16 @@ namespace CMF.Tests
         }
 
         [Fact]
-        public void UnanalysedModelsGetNoSection()
+        public void UnanalysedModelsGetNoSectionAndAddedImagesAreHandedOn()
         {
-            var r = Run(FullOptions(), Model("Not run", LorvaraCMFDesignCode.BS5950, false, false), Model("Run", LorvaraCMFDesignCode.Eurocode, false));
+            // A new model has no profile yet; the logo added before the run replaces the stock one.
+            var r = Run(FullOptions(), g => { g.AddEmbeddedImage(new Bitmap(7, 5), "CMF_Logo3"); g.AddEmbeddedImage(new Bitmap(3, 3), "Mine"); },
+                new LorvaraCMFModelData { Name = "Not run" }, Model("Run", LorvaraCMFDesignCode.Eurocode, false));
             Assert.Single(r.Sections);
+            var images = r.Definition.Descendants(R + "EmbeddedImage").ToDictionary(i => i.Attribute("Name").Value, i => i.Element(R + "ImageData").Value);
+            Assert.Single(images.Keys, n => n.StartsWith("SlabImg"));
+            Assert.Contains("Mine", images.Keys);
+            Assert.Equal(7, new Bitmap(new MemoryStream(Convert.FromBase64String(images["CMF_Logo3"]))).Width);
             Assert.Contains("1.Calculation Details [Run]", r.Texts(0));
             Assert.DoesNotContain(r.Definition.Descendants(R + "Value"), v => v.Value.Contains("Not run"));
             // A later model's layout starts just below the top.
