@@ -53,8 +53,7 @@ namespace CMF.Tests
             LorvaraCMFFibreDosage fromText = "30";
             Assert.Same(LorvaraCMFFibreDosage._30, standard);
             Assert.Equal(32.5, other.Value);
-            Assert.NotSame(LorvaraCMFFibreDosage._30, fromText);
-            Assert.Equal(30, fromText.Value);
+            Assert.Same(LorvaraCMFFibreDosage._30, fromText);
         }
 
         [Fact]

@@ -27,12 +27,12 @@ namespace CMFShared.DataStructure
         }
 
         /// <summary>
-        /// Always creates a new instance, even for standard values, so reference comparison with
-        /// _20 and the others fails. Non-numeric text throws.
+        /// Goes through the double conversion, so standard values return the shared instance.
+        /// Non-numeric text throws.
         /// </summary>
         public static implicit operator LorvaraCMFFibreDosage(string value)
         {
-            return new LorvaraCMFFibreDosage() { Label = value, Value = double.Parse(value) };
+            return double.Parse(value);
         }
 
         /// <summary>
