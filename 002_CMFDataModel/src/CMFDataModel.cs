@@ -326,25 +326,25 @@ namespace CMFDataModel
         }
         /// <summary>
         /// Keeps the per-load subscriptions in step with the collections. Loads that are added pick
-        /// up the current combined handler, and removed loads drop it. Reset and Replace actions
-        /// are not handled here, so subscriptions made before a Clear are left on the old items.
+        /// up the current combined handler, and removed loads drop it; a Replace is a remove plus an
+        /// add. A Reset (Clear) carries no old items, so it is not handled here.
         /// </summary>
         private void m_AdditionalLoads_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            if (e.Action == NotifyCollectionChangedAction.Add)
+            if (e.Action == NotifyCollectionChangedAction.Remove || e.Action == NotifyCollectionChangedAction.Replace)
+            {
+                foreach (LorvaraCMFLoad item in e.OldItems)
+                {
+                    item.PropertyChanged -= m_PropertyChanged;
+                }
+            }
+            if (e.Action == NotifyCollectionChangedAction.Add || e.Action == NotifyCollectionChangedAction.Replace)
             {
                 foreach (LorvaraCMFLoad item in e.NewItems)
                 {
                     // Adds whatever m_PropertyChanged holds at the moment of adding. Handlers
                     // attached later reach existing items only through Attach's own loop.
                     item.PropertyChanged += m_PropertyChanged;
-                }
-            }
-            if (e.Action == NotifyCollectionChangedAction.Remove)
-            {
-                foreach (LorvaraCMFLoad item in e.OldItems)
-                {
-                    item.PropertyChanged -= m_PropertyChanged;
                 }
             }
         }

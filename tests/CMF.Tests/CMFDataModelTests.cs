@@ -89,9 +89,13 @@ namespace CMF.Tests
 
             model.AdditionalPerpendicularLoads.Remove(after);
             after.Width = 3;
+            var replacing = new LorvaraCMFParallelLoad();
+            model.AdditionalParallelLoads[0] = replacing;
+            before.EndDistance = 4;
+            replacing.Width = 5;
             model.DeAttach(handler);
-            before.Name = "P1";
-            Assert.Equal(2, heard.Count);
+            replacing.Name = "P1";
+            Assert.Equal(new[] { "EndDistance", "Location", "Width" }, heard);
             Assert.Equal(before.Number + 1, after.Number);
         }
 
