@@ -95,7 +95,7 @@ namespace CMFShared
         /// </summary>
         public static string GetApplicationDataFolder()
         {
-            string ret = LorvaraCMFVersion.Manufacturer + @"\" + LorvaraCMFVersion.GetProductName();
+            string ret = System.IO.Path.Combine(LorvaraCMFVersion.Manufacturer, LorvaraCMFVersion.GetProductName());
 
             ret = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData), ret);
 
