@@ -54,9 +54,8 @@ namespace CMFReportGenerator.Builders
             string psfS = string.Format("{0}", model.DesignCode == LorvaraCMFDesignCode.BS5950 ? "Superimposed dead" : "Superimposed permanent");
             
             parFactTable.AddRow(psfD, model.DesignSettings.Psf_Dead.ToString(), psfV, model.DesignSettings.Psf_Live.ToString());
-            // The superimposed and fire factors both print "N/A" unless the superimposed dead
-            // factor applies; the fire factor depends on that same test.
-            parFactTable.AddRow(psfS, model.IsSuperDeadParFactorApplicable() ? model.DesignSettings.Psf_SDead.ToString() : "N/A", "Fire:", model.IsSuperDeadParFactorApplicable() ? model.DesignSettings.Psf_Fire.ToString() : "N/A");
+            // The superimposed and fire factors each print "N/A" unless their own factor applies.
+            parFactTable.AddRow(psfS, model.IsSuperDeadParFactorApplicable() ? model.DesignSettings.Psf_SDead.ToString() : "N/A", "Fire:", model.IsFireParFactorApplicable() ? model.DesignSettings.Psf_Fire.ToString() : "N/A");
 
             // Other
             reportGenerator.AddHeader2(string.Format("• Other"));
