@@ -217,6 +217,27 @@ namespace CMF.Tests
         }
 
         [Fact]
+        public void ChecksPrintTheGoverningPunchingResistanceTheSquaredShearTermAndTheSpansOwnFireFactor()
+        {
+            var ec = Model("EC", LorvaraCMFDesignCode.Eurocode, true);
+            var o = (LorvaraCMFGDAOutput)ec.AnalysisOutput;
+            o.punch_nu_Rdmax = 4.5;
+            o.punch_nu_Rdc = 0.45;
+            var bs = Model("BS", LorvaraCMFDesignCode.BS5950, false);
+            bs.ReinforcementData.ReinforcementType = LorvaraCMFReinforcementType.Fibre;
+            o = (LorvaraCMFGDAOutput)bs.AnalysisOutput;
+            o.Out_fibre = true;
+            o.Fire_xi = new double[10];
+            o.Fire_Ri = new double[3];
+            o.Fire_UF1 = 2.99;
+            o.Fire_UF2 = 0.5;
+            var r = Run(FullOptions(), ec, bs);
+            Assert.True(r.Has(0, "Punching shear resistance ", "0.45 N/mm²"));
+            Assert.Contains(r.Rows(0), row => row[0] == "1. Maximum hogging" && row[1].EndsWith("*((2*0.00/0.00)-1)^2"));
+            Assert.True(r.Has(1, "Span", "0.00", "N/A", "0.00", "2.99", "FAIL"));
+        }
+
+        [Fact]
         public void UnanalysedModelsGetNoSectionAndAddedImagesAreHandedOn()
         {
             // A new model has no profile yet; the logo added before the run replaces the stock one.

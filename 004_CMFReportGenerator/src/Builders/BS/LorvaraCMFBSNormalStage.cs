@@ -513,7 +513,7 @@ namespace CMFReportGenerator.Builders.BS
          var fireUF1 = analysisOutput.Fire_UF1;
 
          table.AddRow("Span", LorvaraReportHelper.FM((analysisOutput.FibreMaxSpanLoc)),
-            ((analysisOutput.Fire_UF2 != 2.99) ? LorvaraReportHelper.FM(analysisOutput.FibreMaxSpanMom) : "N/A"),
+            ((analysisOutput.Fire_UF1 != 2.99) ? LorvaraReportHelper.FM(analysisOutput.FibreMaxSpanMom) : "N/A"),
             LorvaraReportHelper.FM(analysisOutput.Min_mom / 1000000), LorvaraReportHelper.FM(fireUF1),
             ((fireUF1 > 1.0) ? "FAIL" : "PASS"));
       }

@@ -218,9 +218,9 @@ namespace CMFReportGenerator.Builders.EC
                 tableLoc = LorvaraReportHelper.AddThreeColTable(reportGenerator);
                 tableLoc.AddRow("Unity Factor is the worst case of");
 
-                // The term (1 - MfRd/MplRd)*(2V/Vr - 1) adds to M/Mr only as shear rises. Example:
-                // 4/8 + (1 - 6/8)*(2*5/10 - 1) = 0.5 + 0.25*0 = 0.5.
-                formula = string.Format("{0} / {1} + (1-{2} / {3})*((2*{4}/{5})-1)"
+                // The term (1 - MfRd/MplRd)*(2V/Vr - 1)^2 adds more to M/Mr as shear rises above
+                // Vr/2. Example: 4/8 + (1 - 6/8)*(2*8/10 - 1)^2 = 0.5 + 0.25*0.36 = 0.59.
+                formula = string.Format("{0} / {1} + (1-{2} / {3})*((2*{4}/{5})-1)^2"
                     , LorvaraReportHelper.FM(arrAnalysisOutput.cs_ManW)
                     , LorvaraReportHelper.FM(arrAnalysisOutput.cs_MrN)
                     , LorvaraReportHelper.FM(arrAnalysisOutput.deck_MfRd)
@@ -230,7 +230,7 @@ namespace CMFReportGenerator.Builders.EC
                 tableLoc.AddRow("1. Maximum hogging", eq + formula);
                 tableLoc.AddRow("", eq + LorvaraReportHelper.FM(arrAnalysisOutput.ufs_dd1.Value));
 
-                formula = string.Format("{0} / {1} + (1-{2} / {3})*((2*{4}/{5})-1)"
+                formula = string.Format("{0} / {1} + (1-{2} / {3})*((2*{4}/{5})-1)^2"
                     , LorvaraReportHelper.FM(arrAnalysisOutput.cs_ManWMaxIntermShear)
                     , LorvaraReportHelper.FM(arrAnalysisOutput.cs_MrN)
                     , LorvaraReportHelper.FM(arrAnalysisOutput.deck_MfRd)

@@ -144,8 +144,8 @@ namespace CMFReportGenerator.Builders.EC {
 			table3.AddRow("At the critical concentrated load: ");
 			table3.AddRow("Area of perimeter of concentrated load ", Frm(output.punch_ShearA_conc, "mm²"));
 			table3.AddRow("Area of control perimeter ", Frm(output.punch_ShearA_control, "mm²"));
-			// The resistance shown is the larger of nu_Rdmax and nu_Rdc.
-			table3.AddRow("Punching shear resistance ", Frm(Math.Max(output.punch_nu_Rdmax, output.punch_nu_Rdc), "N/mm²"));
+			// The resistance shown is the smaller, governing one of nu_Rdmax and nu_Rdc.
+			table3.AddRow("Punching shear resistance ", Frm(Math.Min(output.punch_nu_Rdmax, output.punch_nu_Rdc), "N/mm²"));
 			table3.AddRow("Punching load ", Frm(output.punch_punchVMax, "kN"));
 			table3.AddRow("Applied punching shear resistance ", Frm(output.punch_punchVdes, "kN"));
             table3.AddRow("UNITY FACTOR", eq + LorvaraReportHelper.UFLimitFormat(output.SlabShearPunchUF), LorvaraReportHelper.Passed(output.SlabShearPunchUF));
