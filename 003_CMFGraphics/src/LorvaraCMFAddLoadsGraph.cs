@@ -9,7 +9,7 @@ namespace CMFGraphics
     /// strips from their start to end distance, perpendicular loads across the slab at their
     /// location, point loads as patches of their length and width; each labelled with its name.
     /// The model gives no position across the slab, so parallel and point loads are spread evenly
-    /// across it.
+    /// across it together, each on its own line.
     /// </summary>
     public class LorvaraCMFAddLoadsGraph : LorvaraCMFGraphBase
     {
@@ -24,8 +24,8 @@ namespace CMFGraphics
             foreach (double x in model.IsSpan2Applicable() ? new[] { 0, l1, total } : new[] { 0, total })
                 AddLine(x, 0, x, b, Color.Black);
 
-            int n = model.AdditionalParallelLoads.Count;
-            for (int i = 0; i < n; i++)
+            int p = model.AdditionalParallelLoads.Count, n = p + model.AdditionalPointLoads.Count;
+            for (int i = 0; i < p; i++)
             {
                 LorvaraCMFParallelLoad load = model.AdditionalParallelLoads[i];
                 double y = b * (i + 1) / (n + 1);
@@ -34,10 +34,9 @@ namespace CMFGraphics
             foreach (LorvaraCMFPerpendicularLoad load in model.AdditionalPerpendicularLoads)
                 AddLoad(load, load.Location - load.Width / 2, 0, load.Width, b, load.Location, -m_FontSize);
 
-            n = model.AdditionalPointLoads.Count;
-            for (int i = 0; i < n; i++)
+            for (int i = p; i < n; i++)
             {
-                LorvaraCMFPointLoad load = model.AdditionalPointLoads[i];
+                LorvaraCMFPointLoad load = model.AdditionalPointLoads[i - p];
                 double y = b * (i + 1) / (n + 1);
                 AddLoad(load, load.Location - load.Length / 2, y - load.Width / 2, load.Length, load.Width, load.Location, y + load.Width / 2 + m_FontSize);
             }

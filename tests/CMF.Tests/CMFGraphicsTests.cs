@@ -2,9 +2,12 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using CMFDataModel;
 using CMFGraphics;
 using CMFShared.DataStructure;
+using GLib;
+using GLib.GDrawing.GElement;
 using Xunit;
 
 namespace CMF.Tests
@@ -30,6 +33,15 @@ namespace CMF.Tests
             model.BarData.Diameter = LorvaraCMFBarDiameter.None;
             model.AdditionalParallelLoads.Add(new LorvaraCMFParallelLoad() { Name = "P1", Width = 300, StartDistance = 500, EndDistance = 2500, LiveComponenet = 1 });
             return model;
+        }
+
+        private class LoadsProbe : LorvaraCMFAddLoadsGraph
+        {
+            /// <summary>The middle across the slab of each rectangle, the slab's first.</summary>
+            public double[] Middles()
+            {
+                return m_Drawing.Children.OfType<GRectangle>().Select(r => r.GetBounds(GCoordinateSystem.Global)).Select(r => Math.Round(r.Y + r.Height / 2)).ToArray();
+            }
         }
 
         private static int Differences(Image a, Image b)
@@ -144,6 +156,11 @@ namespace CMF.Tests
             model.AdditionalPointLoads.Add(new LorvaraCMFPointLoad() { Name = "Q1", Width = 300, Length = 300, Location = 2000 });
             Assert.NotEqual(0, Differences(parallel, perpendicular));
             Assert.NotEqual(0, Differences(perpendicular, draw(model)));
+
+            // Parallel and point loads share one spread across the 1500 mm wide slab.
+            var probe = new LoadsProbe();
+            probe.UpdateView(model);
+            Assert.Equal(new double[] { 750, 500, 750, 1000 }, probe.Middles());
         }
     }
 }
