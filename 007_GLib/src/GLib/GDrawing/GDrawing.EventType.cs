@@ -227,7 +227,7 @@ namespace GLib.GDrawing
         }
         public override void OnMouseDown(object sender, PInputEventArgs e)
         {
-            // The tooltip is hidden without calling the base handler.
+            base.OnMouseDown(sender, e);
             m_Tooltip.Hide(m_ParClt);
         }
         private void UpdateToolTip(PInputEventArgs e)
@@ -262,13 +262,13 @@ namespace GLib.GDrawing
                     // has a brush to fill with.
                     m_Tooltip.OwnerDraw = bse.TooltipBrush != null;
 
-                    // A positive Y offset moves the tip up. For example, a position of (100.7, 50)
-                    // with an offset of (5, 10) shows at (105, 40).
+                    // The offset is added to the position. For example, a position of (100.7, 50)
+                    // with an offset of (5, 10) shows at (105, 60).
                     m_Tooltip.Show(
                         s
                         , m_ParClt
                         , (int)e.CanvasPosition.X + bse.TooltipOffset.X
-                        , (int)e.CanvasPosition.Y - bse.TooltipOffset.Y
+                        , (int)e.CanvasPosition.Y + bse.TooltipOffset.Y
                         );
                 }
             }

@@ -92,12 +92,10 @@ namespace GLib.GDrawing
             //开始设定界面的监听器
             SetListener(GInputEventMode.Normal);
 
-            // Every handler forwards its events to the public delegates, so application code sees
-            // input whatever mode is active.
-            LinkwithListener(m_CanvasPanEventHandler);
-            LinkwithListener(m_ZoomEventHandler);
+            // The tip handler on the camera sees every event in normal, pan and zoom mode and takes
+            // none in selection or snapshot mode, so it forwards the first three and the selection
+            // and snapshot handlers their own: each event reaches the public delegates once.
             LinkwithListener(m_SlectionEventHandler);
-            LinkwithListener(m_NodeDrageHandler);
             LinkwithListener(m_SnapshoptManager.SnapshotEventHandler);
 
             LinkwithListener(m_TipEventHandler);
