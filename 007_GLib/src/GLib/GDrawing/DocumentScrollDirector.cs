@@ -13,8 +13,8 @@ namespace GLib.GDrawing
     class DocumentScrollDirector:PDefaultScrollDirector
     {
         /// <summary>
-        /// The position is measured back from the right and bottom edges of the union of the
-        /// document and the visible bounds.
+        /// The position is measured from the left and top edges of the union of the document and
+        /// the visible bounds.
         /// </summary>
         public override Point GetViewPosition(RectangleF bounds)
         {
@@ -26,9 +26,9 @@ namespace GLib.GDrawing
                 union = this.camera.ViewToLocal(union);
                 union = RectangleF.Union(union, bounds);
                 // Adding 0.5 before truncating rounds to nearest. Example: union X 0, width 1000,
-                // bounds X 200, width 300 gives x 500.
-                int x = (int)(union.Width - (bounds.X + bounds.Width - union.X) + 0.5);
-                int y = (int)(union.Height - (bounds.Y + bounds.Height - union.Y) + 0.5);
+                // bounds X 200, width 300 gives x 200.
+                int x = (int)(bounds.X - union.X + 0.5);
+                int y = (int)(bounds.Y - union.Y + 0.5);
                 x = (int)Math.Min(x, union.Width-1);
                 y = (int)Math.Min(y, union.Height-1);
                 pos = new Point(x,y);
@@ -49,8 +49,8 @@ namespace GLib.GDrawing
                 union = mcamera.Transform(union);
                 RectangleF union2 = this.camera.Bounds;
                 union = RectangleF.Union(union, union2);
-                // Reverses GetViewPosition by measuring back from the union's far edge.
-                PointF p = new PointF(union.X + union.Width - (x + union2.Width), union.Y + union.Height - (y + union2.Height));
+                // Reverses GetViewPosition by measuring from the union's near edge.
+                PointF p = new PointF(union.X + x, union.Y + y);
                 p = this.camera.LocalToView(p);
                 float[] m = mcamera.Elements;
                 // Scale elements are kept; only the translation is rebuilt from p.
