@@ -69,6 +69,8 @@ namespace GCore
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
+			// The clip handed in cuts scaled nodes under libgdiplus (see PCamera.Paint); the surface ends at the control.
+			e.Graphics.ResetClip();
 			e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			PaintCamera(e.Graphics);
 			base.OnPaint(e);

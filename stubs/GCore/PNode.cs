@@ -433,11 +433,10 @@ namespace GCore
 
 		protected override void Paint(Graphics g)
 		{
+			// No clip: under libgdiplus a clip set before the view and node transforms cuts nodes
+			// that carry their own scale; the surface painted on ends at the camera's bounds.
 			base.Paint(g);
-			GraphicsState state = g.Save();
-			g.SetClip(Bounds, CombineMode.Intersect);
 			PaintLayers(g);
-			g.Restore(state);
 		}
 		/// <summary>Paints the layers through the view transform; g is in the camera's frame.</summary>
 		protected virtual void PaintLayers(Graphics g)
