@@ -115,6 +115,22 @@ namespace CMF.Tests
         }
 
         [Fact]
+        public void AnElementWithItsOwnScaleIsDrawnWholeInsideTheCamera()
+        {
+            GDrawingCanvas canvas = Editor().DrawingCanvas;
+            var circle = GCircle.CreateCircle();
+            circle.SetCenter(100, 100, GCoordinateSystem.Global);
+            circle.Diameter = 100;
+            canvas.AddChild(circle);
+            circle.ScaleBy(2.0);
+            canvas.Camera.ViewMatrix = new GCore.Util.PMatrix(1, 0, 0, 1, 0, 150);
+
+            Image image = canvas.Camera.ToImage(600, 500, Brushes.White);
+            PointF bottom = canvas.Camera.ViewToLocal(new PointF(200, 300));
+            Assert.True(DarkPixels(image, new Rectangle((int)bottom.X - 3, (int)bottom.Y - 5, 7, 7)) > 0);
+        }
+
+        [Fact]
         public void J10_GraphEditorDrawsAnItemWithCurveAxesAndTitle()
         {
             var editor = Editor();
@@ -139,6 +155,40 @@ namespace CMF.Tests
         }
 
         [Fact]
+        public void GraphTitleAndAxisSettingsApplyWithoutAFontAndAfterBinding()
+        {
+            var item = new GGraphItem();
+            var pane = (ZedGraph.GraphPane)typeof(GGraphItem).GetProperty("WrappedGraphPane", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(item);
+            item.SetTitleInfo("M", Color.Red, true);
+            var y = new GGraphItem.GAxisInfo { Axis = GGraphItem.GGraphAxis.Y, Color = Color.Red, ReverseScale = true, IsMinorStepVisible = false };
+            item.SetAxisInfo(y);
+            y.IsMinorStepVisible = true;
+
+            Assert.Equal(Color.Red, pane.Title.FontSpec.FontColor);
+            Assert.Equal(Color.Red, pane.YAxis.Title.FontSpec.FontColor);
+            Assert.Equal(180f, pane.YAxis.Title.FontSpec.Angle);
+            Assert.True(pane.YAxis.MinorTic.IsOutside);
+            Assert.False(pane.YAxis.MinorGrid.IsVisible);
+        }
+
+        [Fact]
+        public void ScrollBarsMeasureTheViewFromTheLeftAndTopOfTheDrawing()
+        {
+            var editor = Editor();
+            GDrawingCanvas canvas = editor.DrawingCanvas;
+            Box(canvas, 0, 0).SetData(0, 0, 3000, 2000, GCoordinateSystem.Global);
+            editor.AutoScrollCanvas = true;
+            canvas.Camera.ViewMatrix = new GCore.Util.PMatrix(1, 0, 0, 1, 0, 0);
+            Control scroll = canvas.Parent;
+            var bar = (ScrollBar)scroll.GetType().GetField("m_HBar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(scroll);
+            Assert.InRange(bar.Value, 0, 10);
+
+            bar.Value = 1000;
+            scroll.GetType().GetMethod("OnScrollBars", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(scroll, null);
+            Assert.InRange(canvas.Camera.LocalToView(PointF.Empty).X, 990, 1000);
+        }
+
+        [Fact]
         public void J9_NormalModeDragsTheDraggableElementUnderTheMouseAndTellsTheDelegates()
         {
             GDrawingCanvas canvas = Editor().DrawingCanvas;
@@ -148,9 +198,14 @@ namespace CMF.Tests
             pinned.Draggable = false;
             canvas.ZoomToFit();
             GInputEventArgs down = null;
-            manager.MouseDown += (s, e) => down = e;
+            int ups = 0, downs = 0;
+            manager.MouseDown += (s, e) => { down = e; downs++; };
+            manager.MouseUp += (s, e) => ups++;
 
             Drag(canvas, 50, 25, 50, 125);
+            Assert.Equal(1, ups);
+            Drag(canvas, 200, 40, 200, 40);
+            Assert.Equal(2, downs);
             Drag(canvas, 350, 25, 350, 125);
 
             Assert.InRange(box.GetOffset(GCoordinateSystem.Global).Y, 99, 101);
