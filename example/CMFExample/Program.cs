@@ -137,7 +137,7 @@ namespace CMFExample
             m.UDLLoadingData.ScreedDensity = 2200;
 
             LorvaraCMFDesignSettings d = m.DesignSettings;
-            d.FireDesignMethod = LorvaraCMFFireDesignMethod.MeshDeck;
+            d.FireDesignMethod = ec ? LorvaraCMFFireDesignMethod.MeshDeck : LorvaraCMFFireDesignMethod.Simple;
             d.FireResistancePeriod = 60;
             d.ShearDsignMethod = LorvaraCMFShearDesignMethod.mk;
             d.NaturalFrqLimit = 5;
