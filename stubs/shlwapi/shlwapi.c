@@ -4,7 +4,8 @@
 
 /* Shortens pszSrc to fit cchMax characters, terminator included, into pszOut. A path that fits
  * is copied whole. Otherwise the start of the path is kept, and "..." stands for what is dropped
- * before the last component; a last component that alone does not fit is cut and ends in "...". */
+ * before the last component; a last component that alone does not fit is cut and ends in "...".
+ * Each cut is moved back to the start of a UTF-8 character. */
 int PathCompactPathEx(char *pszOut, const char *pszSrc, unsigned int cchMax, unsigned long dwFlags)
 {
     size_t len, max, flen, keep;
@@ -31,6 +32,8 @@ int PathCompactPathEx(char *pszOut, const char *pszSrc, unsigned int cchMax, uns
     if (file != pszSrc && flen + 3 <= max)
     {
         keep = max - 3 - flen;
+        while (keep > 0 && (pszSrc[keep] & 0xC0) == 0x80)
+            keep--;
         memcpy(pszOut, pszSrc, keep);
         memcpy(pszOut + keep, "...", 3);
         memcpy(pszOut + keep + 3, file, flen + 1);
@@ -49,6 +52,8 @@ int PathCompactPathEx(char *pszOut, const char *pszSrc, unsigned int cchMax, uns
         return 1;
     }
     keep = flen + 3 <= max ? flen : max - 3;
+    while (keep > 0 && (file[keep] & 0xC0) == 0x80)
+        keep--;
     memcpy(pszOut, file, keep);
     memcpy(pszOut + keep, "...", 3);
     pszOut[keep + 3] = '\0';

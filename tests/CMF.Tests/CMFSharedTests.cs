@@ -111,6 +111,8 @@ namespace CMF.Tests
             Assert.Equal(path, LorvaraCMFSharedFun.PathCompactPathEx(path, path.Length + 1));
             Assert.Equal(@"C:\Projects...\Slab design.cmf", LorvaraCMFSharedFun.PathCompactPathEx(path, 31));
             Assert.Equal("Slab de...", LorvaraCMFSharedFun.PathCompactPathEx(path, 11));
+            Assert.Equal(@"C:\B...\Decke.cmf", LorvaraCMFSharedFun.PathCompactPathEx(@"C:\Büro\Geschoß\Decke.cmf", 19));
+            Assert.Equal("Gescho...", LorvaraCMFSharedFun.PathCompactPathEx(@"C:\x\Geschoßßßß", 11));
             Assert.Null(LorvaraCMFSharedFun.PathCompactPathEx(null, 10));
         }
 
