@@ -467,11 +467,11 @@ namespace GLib.GDrawing.GElement
             else if (coorSys == GCoordinateSystem.ParentLocal)
                 return v - ParentOrigin;
             else if (coorSys == GCoordinateSystem.Global)
-                return GlobalToParentLocal(v - ParentOrigin);
+                return GlobalToParentLocal(v) - ParentOrigin;
             else if (coorSys == GCoordinateSystem.Local)
-                return LocalToParentLocal(v - ParentOrigin);
+                return LocalToParentLocal(v) - ParentOrigin;
             else if (coorSys == GCoordinateSystem.Origin)
-                return LocalToParentLocal(v + Origin - ParentOrigin);
+                return LocalToParentLocal(v + Origin) - ParentOrigin;
             else
                 throw new NotSupportedException();
         }
