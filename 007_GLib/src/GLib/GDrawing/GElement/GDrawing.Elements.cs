@@ -295,8 +295,8 @@ namespace GLib.GDrawing.GElement
                     , GCoordinateSystem coorSys
                     )
         {
-            Vector3 tmpPoint = ToOrigin(point, coorSys);
-            tmpPoint = InputUnitToGraphic(tmpPoint);
+            Vector3 tmpPoint = InputUnitToGraphic(point);
+            tmpPoint = ToOrigin(tmpPoint, coorSys);
             m_Points.Add(tmpPoint);
         }
 
