@@ -44,8 +44,8 @@ namespace GLib.GDrawing.GElement
         public void SetData(double x1, double y1, double width, double height, GCoordinateSystem coorSys)
         {
 
-            Vector3 p = this.ToOrigin(x1, y1, coorSys);
-            m_Center = this.InputUnitToGraphic(p + new Vector3(width / 2, height / 2));
+            Vector3 p = this.ToOrigin(this.InputUnitToGraphic(new Vector3(x1, y1)), coorSys);
+            m_Center = p + this.InputUnitToGraphic(new Vector3(width / 2, height / 2));
             m_RecWidth = this.InputUnitToGraphic(width);
             m_RecHeight = this.InputUnitToGraphic(height);
             ReDraw();
