@@ -66,18 +66,14 @@ namespace GLib.GDrawing.GElement
          return new GRoundedRectangle();
       }
 
-      /// <summary>
-      /// Unlike the setters, width, height and radius are stored as given, with no unit conversion.
-      /// </summary>
       public void SetData(double x1, double y1, double width, double height, int radius,
                           RectangleCorners corners, GCoordinateSystem coorSys)
       {
-         Vector3 wp = ToOrigin(x1, y1, coorSys);
-         // The centre is placed half the size back from (x1, y1).
-         m_Center = wp - new Vector3(width / 2, height / 2);
-         m_RecWidth = width;
-         m_RecHeight = height;
-         m_Radius = radius;
+         Vector3 wp = ToOrigin(InputUnitToGraphic(new Vector3(x1, y1)), coorSys);
+         m_Center = wp + InputUnitToGraphic(new Vector3(width / 2, height / 2));
+         m_RecWidth = InputUnitToGraphic(width);
+         m_RecHeight = InputUnitToGraphic(height);
+         m_Radius = InputUnitToGraphic(radius);
          m_Corners = corners;
          ReDraw();
       }
@@ -98,9 +94,7 @@ namespace GLib.GDrawing.GElement
 
          Vector3 wp = ToLocal(m_Center, GCoordinateSystem.Origin);
 
-         // CornerRadius returns input units, while w and h are in graphic units, so the radius is
-         // only in step with them when the two units match.
-         float r = (float)this.CornerRadius; // Radius of the corners
+         float r = (float)m_Radius; // Radius of the corners
          float w = (float)m_RecWidth;
          float h = (float)m_RecHeight;
          RectangleCorners c = RoundedCorners;
