@@ -11,7 +11,7 @@ namespace GLib.GDrawing.GElement
       protected override void DrawPath()
       {
          // AddCurve draws a cardinal spline through the points, so it passes through every point.
-         Vector3[] points = GetPoints(GCoordinateSystem.Local);
+         Vector3[] points = ToLocal(m_Points.ToArray(), GCoordinateSystem.Origin);
 
          MyPath.AddCurve(GElementBase.ToPointF(points));
 
