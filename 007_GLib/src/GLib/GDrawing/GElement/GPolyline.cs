@@ -82,8 +82,8 @@ namespace GLib.GDrawing.GElement
 					for (int j = 0; j < points.Length; j++) {
 						brokenPath.Add (points [j]);
 						if (i < m_BreakPoints.Count) {
-							if (points [j].X == m_BreakPoints [i].X) {
-								if (points [j].Y == m_BreakPoints [i].Y) {
+							if (m_Points [j].X == m_BreakPoints [i].X) {
+								if (m_Points [j].Y == m_BreakPoints [i].Y) {
 									tempPath.StartFigure ();
 									tempPath.AddLines (brokenPath.ToArray ());
 									brokenPath.Clear ();
