@@ -161,7 +161,7 @@ namespace GLib.GDrawing
 
       /// <summary>
       /// Pushes the current text scale, unit and real-to-graphic scale to the top-level elements on
-      /// the canvas layer and on the camera. Elements inside an added GLayer are not visited here.
+      /// the canvas layer and to the layers added to the camera, with all their elements.
       /// </summary>
       internal void UpdateScales()
       {
@@ -175,7 +175,7 @@ namespace GLib.GDrawing
             }
          }
 
-         foreach (PNode node in (this).Camera.ChildrenReference)
+         foreach (PNode node in (this).Camera.LayersReference)
          {
             GLib.GDrawing.GElement.GElementBase item = node.Tag as GLib.GDrawing.GElement.GElementBase;
             if (item != null)
