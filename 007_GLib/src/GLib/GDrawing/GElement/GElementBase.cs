@@ -165,13 +165,15 @@ namespace GLib.GDrawing.GElement
         {
             if (show)
             {
-                // The axes are removed while the union of child bounds is measured, so they do not
-                // widen the box. They are re-added afterwards, which puts them at the end of the
-                // child list.
+                // The axes and an earlier box are removed while the union of child bounds is
+                // measured, so they do not widen the box. The axes are re-added afterwards, which
+                // puts them at the end of the child list.
                 if (m_OriginAxes != null)
                     RemoveChild(m_OriginAxes);
                 if (m_LocalAxes != null)
                     RemoveChild(m_LocalAxes);
+                if (m_Bounds != null)
+                    RemoveChild(m_Bounds);
 
                 RectangleF uob = m_WrappedNode.UnionOfChildrenBounds;
                 //check if union bounds are set
@@ -189,16 +191,14 @@ namespace GLib.GDrawing.GElement
                     AddChild(m_LocalAxes);
 
                 // The bounds rectangle is created once and inserted at index 0, so it draws behind
-                // all other children. Later calls only resize and recenter it.
+                // all other children. Later calls put it back there, resized and recentred.
                 if (m_Bounds == null)
-                {
                     m_Bounds = new GRectangle();
-                    AddChild(0, m_Bounds);
-                }
+                AddChild(0, m_Bounds);
                 // The centre is given in Local coordinates because the union rectangle is measured
-                // in this node's local frame.
-                m_Bounds.SetCenter(new Vector3(PUtil.CenterOfRectangle(uob)), GCoordinateSystem.Local);
-                m_Bounds.SetDimensions(uob.Width, uob.Height);
+                // in this node's local frame, in graphic units.
+                m_Bounds.SetCenter(GraphicToInputUnit(new Vector3(PUtil.CenterOfRectangle(uob))), GCoordinateSystem.Local);
+                m_Bounds.SetDimensions(GraphicToInputUnit(uob.Width), GraphicToInputUnit(uob.Height));
                 m_Bounds.Transparant = true;
                 m_Bounds.Pickable = false;
                 m_Bounds.ReDraw();
