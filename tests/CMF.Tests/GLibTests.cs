@@ -106,7 +106,7 @@ namespace CMF.Tests
             Assert.True(view.Contains(RectangleF.Inflate(drawing, -1, -1)));
             Assert.InRange(drawing.Right, 3099, 3102);
             // The fixed-height text is scaled against the zoom so it keeps its screen size.
-            Assert.Equal(1 / canvas.Camera.ViewScale, text.GetFullBounds(GCoordinateSystem.Local).Width / text.GetBounds(GCoordinateSystem.Local).Width, 2);
+            Assert.Equal(1 / canvas.Camera.ViewScale, text.GetFullBounds(GCoordinateSystem.ParentLocal).Width / text.GetBounds(GCoordinateSystem.Local).Width, 2);
 
             Image image = canvas.Camera.ToImage(600, 500, Brushes.White);
             PointF c = canvas.Camera.ViewToLocal(new PointF(1000, 1100));
@@ -247,7 +247,7 @@ namespace CMF.Tests
             Assert.True(canvas.Camera.ViewScale > scale * 1.2f);
             PointF after = canvas.Camera.ViewToLocal(new PointF(100, 100));
             Assert.InRange(after.X, press.X - 2, press.X + 2);
-            Assert.Equal(1 / canvas.Camera.ViewScale, text.GetFullBounds(GCoordinateSystem.Local).Width / text.GetBounds(GCoordinateSystem.Local).Width, 2);
+            Assert.Equal(1 / canvas.Camera.ViewScale, text.GetFullBounds(GCoordinateSystem.ParentLocal).Width / text.GetBounds(GCoordinateSystem.Local).Width, 2);
 
             manager.AllowZooming = false;
             scale = canvas.Camera.ViewScale;

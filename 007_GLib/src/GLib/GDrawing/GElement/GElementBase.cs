@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using GCore;
 using GCore.Util;
@@ -810,27 +811,21 @@ namespace GLib.GDrawing.GElement
 
         public RectangleF GetFullBounds(GCoordinateSystem coorSys)
         {
-            // FullBounds is measured in the parent's frame, so its corner is converted from
-            // ParentLocal. GetBounds below converts from Local instead. Only the corner is mapped,
-            // so under rotation the size is not rotated with it.
+            // FullBounds is measured in the parent's frame, so its corners are converted from
+            // ParentLocal. GetBounds below converts from Local instead. All four corners are
+            // mapped, and the result is the rectangle around them.
             RectangleF r = FullBounds;
-            Vector3 v = new Vector3(r.Location);
-            Vector3 p = SysToSys(v, GCoordinateSystem.ParentLocal, coorSys);
-            p = GraphicToInputUnit(p);
-            double s = GraphicToInputUnit(r.Size.Width);
-            double t = GraphicToInputUnit(r.Size.Height);
-            return new RectangleF((float)p.X, (float)p.Y, (float)s, (float)t);
+            Vector3[] c = { new Vector3(r.Left, r.Top), new Vector3(r.Right, r.Top), new Vector3(r.Left, r.Bottom), new Vector3(r.Right, r.Bottom) };
+            c = GraphicToInputUnit(SysToSys(c, GCoordinateSystem.ParentLocal, coorSys));
+            return RectangleF.FromLTRB((float)c.Min(p => p.X), (float)c.Min(p => p.Y), (float)c.Max(p => p.X), (float)c.Max(p => p.Y));
         }
 
         public RectangleF GetBounds(GCoordinateSystem coorSys)
         {
             RectangleF r = Bounds;
-            Vector3 v = new Vector3(r.Location);
-            Vector3 p = SysToSys(v, GCoordinateSystem.Local, coorSys);
-            p = GraphicToInputUnit(p);
-            double s = GraphicToInputUnit(r.Size.Width);
-            double t = GraphicToInputUnit(r.Size.Height);
-            return new RectangleF((float)p.X, (float)p.Y, (float)s, (float)t);
+            Vector3[] c = { new Vector3(r.Left, r.Top), new Vector3(r.Right, r.Top), new Vector3(r.Left, r.Bottom), new Vector3(r.Right, r.Bottom) };
+            c = GraphicToInputUnit(SysToSys(c, GCoordinateSystem.Local, coorSys));
+            return RectangleF.FromLTRB((float)c.Min(p => p.X), (float)c.Min(p => p.Y), (float)c.Max(p => p.X), (float)c.Max(p => p.Y));
         }
 
         public void OffsetTo(double x, double y, GCoordinateSystem coorSys)
