@@ -945,9 +945,9 @@ namespace GLib.GDrawing.GElement
             // The rotation is applied with the offset at zero, so the turn happens about the
             // node's unshifted position and the later restore of OffsetX and OffsetY moves the
             // shape back without being rotated itself.
+            Vector3 globalOrigin = ToGlobal(m_Origin, GCoordinateSystem.Local);  // in global coordinate system
             m_WrappedNode.RotateBy((float)theta);
-            Vector3 o = ToLocal(m_Origin, GCoordinateSystem.ParentLocal);
-            Origin = new Vector3(o.X, o.Y);
+            Origin = ToLocal(globalOrigin, GCoordinateSystem.Global);
 
             OffsetX = (float)offsetX;
             OffsetY = (float)offsetY;
