@@ -871,8 +871,8 @@ namespace GLib.GDrawing.GElement
         {
             dx = InputUnitToGraphic(dx);
             dy = InputUnitToGraphic(dy);
-            Vector3 oldP = ToParentLocal(.0, .0, coorSys);
-            Vector3 newP = ToParentLocal(dx, dy, coorSys);
+            Vector3 oldP = ToLocal(.0, .0, coorSys);
+            Vector3 newP = ToLocal(dx, dy, coorSys);
             Vector3 offset = newP - oldP;
             TranslateBy(offset.X, offset.Y);
         }
