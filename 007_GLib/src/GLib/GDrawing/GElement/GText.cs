@@ -132,7 +132,7 @@ namespace GLib.GDrawing.GElement
 
             Vector3 p = this.ToLocal(m_Center, GCoordinateSystem.Origin);
 
-            ((PText)this.WrappedNode).Font = new Font(((PText)this.WrappedNode).Font.Name, (float)(m_Font.Size * m_TextScale));
+            ((PText)this.WrappedNode).Font = new Font(((PText)this.WrappedNode).Font.Name, (float)(m_Font.Size * m_TextScale), m_Font.Style);
 
             float width;
             float height;
