@@ -37,11 +37,6 @@ namespace GLib.GDrawing.GElement
             // element.
             this.MyPath.ChildrenPickable = false;
 
-            // Label sizes follow m_TextScale: 8 times it for the axis names and 6 times it for the
-            // origin label.
-            m_XText.Font = new Font(m_XText.Font.Name, (float)(m_TextScale * 8));
-            m_YText.Font = new Font(m_YText.Font.Name, (float)(m_TextScale * 8));
-            m_OriginText.Font = new Font(m_OriginText.Font.Name, (float)(m_TextScale * 6));
             this.SetOrigin(0, 0, GCoordinateSystem.Local);
         }
 
@@ -113,6 +108,11 @@ namespace GLib.GDrawing.GElement
         }
         protected override void DrawPath()
         {
+            // Label sizes follow m_TextScale: 8 times it for the axis names and 6 times it for the
+            // origin label.
+            m_XText.Font = new Font(m_XText.Font.Name, (float)(m_TextScale * 8));
+            m_YText.Font = new Font(m_YText.Font.Name, (float)(m_TextScale * 8));
+            m_OriginText.Font = new Font(m_OriginText.Font.Name, (float)(m_TextScale * 6));
 
             Vector3 o = ToLocal(X0, Y0, GCoordinateSystem.Origin);
             double x0 = o.X;
