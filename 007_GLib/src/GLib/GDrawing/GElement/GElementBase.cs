@@ -577,9 +577,10 @@ namespace GLib.GDrawing.GElement
         {
             if (show)
             {
-                // Each call with show true creates and adds a new axes object without removing an
-                // earlier one. Only the newest is kept in the field, so only that one can later be
-                // removed.
+                // Each call with show true replaces an earlier axes object with a new one, so only
+                // one is shown and hiding removes it.
+                if (m_OriginAxes != null)
+                    RemoveChild(m_OriginAxes);
                 m_OriginAxes = new GAxes();
 
                 AddChild(m_OriginAxes);
@@ -611,8 +612,9 @@ namespace GLib.GDrawing.GElement
         {
             if (show)
             {
-                // As with the origin axes, repeated show calls add another axes child each time,
-                // and only the last one is tracked.
+                // As with the origin axes, repeated show calls replace the earlier axes child.
+                if (m_LocalAxes != null)
+                    RemoveChild(m_LocalAxes);
                 m_LocalAxes = new GAxes();
                 AddChild(m_LocalAxes);
 
