@@ -40,9 +40,9 @@ namespace GLib.GDrawing.GElement
         protected GElementBase()
         {
             m_Origin = new Vector3(0, 0);
-            // The pen comes from the canvas-wide static field set before construction. It replaces
-            // the Pens.Black initializer, even when that field is null.
-            m_DefaultPen = CurrentCanvasDefaultPen;
+            // The pen comes from the canvas-wide static field set before construction. While that
+            // field is null, the Pens.Black initializer stays.
+            m_DefaultPen = CurrentCanvasDefaultPen ?? m_DefaultPen;
         }
 
         internal PNode WrappedNode
