@@ -402,5 +402,70 @@ namespace CMF.Tests
             Assert.Equal(0, DarkPixels(image, new Rectangle(image.Width - 10, 0, 10, 10)));
             Assert.True(DarkPixels(image, new Rectangle(0, 0, 10, 3)) > 0);
         }
+
+        private static void Near(double x, double y, Vector3 v)
+        {
+            Assert.Equal(x, v.X, 3);
+            Assert.Equal(y, v.Y, 3);
+        }
+
+        [Fact]
+        public void ElementsConvertRealUnitsAndCoordinateSystemsConsistently()
+        {
+            GDrawingCanvas canvas = Editor().DrawingCanvas;
+            canvas.UsedUnit = GDrawingCanvas.GUsedUnit.Real;
+            canvas.RealToGraphicUnitScale = 10;
+            GCoordinateSystem L = GCoordinateSystem.Local, G = GCoordinateSystem.Global, O = GCoordinateSystem.Origin, PL = GCoordinateSystem.ParentLocal;
+            var parent = new GElementContainer();
+            canvas.AddChild(parent);
+            parent.SetOrigin(10, 20, L);
+            parent.ScaleBy(2.0);
+            var child = GRectangle.CreateRectangle();
+            child.ScaleBy(2.0);
+            parent.AddChild(child);
+            child.SetData(0, 0, 10, 10, L);
+            Vector3 p = child.ConvertToParentOrigin(new Vector3(5, 5), L);
+            Near(0, -10, p);
+            Near(5, 5, child.ConvertSysToSys(p, GCoordinateSystem.ParentOrigin, L));
+            Assert.Equal(4 * child.GetBounds(L).Width, child.GetBounds(G).Width, 3);
+            Assert.Equal(4 * child.GetBounds(L).Width, child.GetFullBounds(G).Width, 3);
+            Vector3 offset = child.GetOffset(PL);
+            child.TranslateBy(5, 0, PL);
+            Near(offset.X + 5, offset.Y, child.GetOffset(PL));
+
+            var poly = GPolyline.CreatePolyline();
+            canvas.AddChild(poly);
+            poly.SetOrigin(1, 2, L);
+            poly.AddPoint(3, 4, L);
+            poly.AddPoint(5, 4, L);
+            poly.StartNewSegment();
+            poly.AddLine(5, 6, 3, 6, L);
+            poly.Update();
+            Near(3, 4, poly.GetPoints(L)[0]);
+            Assert.Equal(2, ((PPath)canvas.Layer.ChildrenReference.Single(n => n.Tag == poly)).PathReference.PathTypes.Count(t => t == 0));
+            var spline = GSpline.CreateSpline();
+            canvas.AddChild(spline);
+            spline.AddPoints(poly.GetPoints(G), G);
+            Assert.Equal(poly.GetBounds(L).Width, spline.GetBounds(L).Width, 1);
+
+            var rect = GRectangle.CreateRectangle();
+            canvas.AddChild(rect);
+            rect.SetOrigin(1, 2, L);
+            rect.SetData(3, 4, 2, 2, L);
+            Near(4, 5, rect.GetCenter(L));
+            Vector3 origin = rect.ConvertToGlobal(new Vector3(0, 0), O);
+            rect.RotateInPlaceBy(90);
+            rect.RotateInPlaceBy(90);
+            Near(origin.X, origin.Y, rect.ConvertToGlobal(new Vector3(0, 0), O));
+
+            var rounded = GRoundedRectangle.CreateRoundedRectangle();
+            canvas.AddChild(rounded);
+            rounded.SetData(10, 20, 40, 10, 1, RectangleCorners.LeftTop, G);
+            Near(30, 25, rounded.GetCenter(G));
+            Assert.Equal(40, rounded.Width, 3);
+            // The top-left arc starts one radius, 10 graphic units, below the top edge.
+            PointF[] outline = ((PPath)canvas.Layer.ChildrenReference.Single(n => n.Tag == rounded)).PathReference.PathPoints;
+            Assert.Equal(10, outline[0].Y - outline.Min(q => q.Y), 3);
+        }
     }
 }
