@@ -29,7 +29,7 @@ namespace CMF.Tests
             };
         }
 
-        private static LorvaraCMFModelData Model(string name, LorvaraCMFDesignCode code, bool doubleSpan, bool analysed = true)
+        private static LorvaraCMFModelData Model(string name, LorvaraCMFDesignCode code, bool doubleSpan)
         {
             var m = new LorvaraCMFModelData { Name = name, DesignCode = code, Locale = LorvaraCMFLocale.UK };
             m.ProfileData.Name = "Deck60";
@@ -55,8 +55,7 @@ namespace CMF.Tests
             m.DesignSettings.BuildingCategory = LorvaraCMFBuildingCategory.Office;
             m.ApplyAddLoading = true;
             m.AdditionalPointLoads.Add(new LorvaraCMFPointLoad { Name = "Plant", SuperDeadComponent = 5, LiveComponenet = 2, Width = 300, Length = 300, Location = 1000 });
-            if (analysed)
-                m.AnalysisOutput = Output(doubleSpan);
+            m.AnalysisOutput = Output(doubleSpan);
             return m;
         }
 
