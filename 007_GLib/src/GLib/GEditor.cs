@@ -78,6 +78,12 @@ namespace GLib
 			{
 				components.Dispose() ;
 			}
+			// Only the hosted editor is in Controls, so both are disposed here.
+			if (disposing)
+			{
+				m_DrawingEditor.Dispose() ;
+				m_GraphEditor.Dispose() ;
+			}
 			base.Dispose(disposing) ;
 		}
 
