@@ -522,6 +522,7 @@ namespace GLib.GDrawing
             if (curStrm != null)
             {
                 m_ZoomCursor = new System.Windows.Forms.Cursor(curStrm);
+                curStrm.Dispose();
             }
         }
         /// <summary>

@@ -136,10 +136,12 @@ namespace GLib.GDrawing.GElement
             //x-轴
             Pen pen = new Pen(this.XAxisColor);
             pen.EndCap = LineCap.ArrowAnchor;
+            m_XAxis.Pen.Dispose();
             m_XAxis.Pen = pen;
 
             Pen pen2 = new Pen(this.YAxisColor);
             pen2.EndCap = LineCap.ArrowAnchor;
+            m_YAxis.Pen.Dispose();
             m_YAxis.Pen = pen2;
         }
 

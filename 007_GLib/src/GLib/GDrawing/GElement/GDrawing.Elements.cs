@@ -161,6 +161,7 @@ namespace GLib.GDrawing.GElement
             // False keeps this path as separate figures instead of joining it to the last figure
             // already in MyPath.
             MyPath.AddPath(path, false);
+            path.Dispose();
         }
 
         #endregion Methods 

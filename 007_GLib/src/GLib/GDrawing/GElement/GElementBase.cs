@@ -1323,9 +1323,9 @@ namespace GLib.GDrawing.GElement
             RectangleF bounds = WrappedNode.FullBounds;
 
             // The size is rounded up, so a fractional bound still gets a full pixel. For example,
-            // a width of 10.2 at a scale of 2 gives 21 pixels. The white background brush is never
-            // disposed here.
-            return WrappedNode.ToImage((int)Math.Ceiling(bounds.Width * scale), (int)Math.Ceiling(bounds.Height * scale), new SolidBrush(Color.White));
+            // a width of 10.2 at a scale of 2 gives 21 pixels.
+            using (Brush background = new SolidBrush(Color.White))
+                return WrappedNode.ToImage((int)Math.Ceiling(bounds.Width * scale), (int)Math.Ceiling(bounds.Height * scale), background);
         }
     }
 }

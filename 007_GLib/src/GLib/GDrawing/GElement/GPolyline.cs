@@ -102,6 +102,7 @@ namespace GLib.GDrawing.GElement
 
 
 			MyPath.AddPath (tempPath, false);
+			tempPath.Dispose ();
 
 			// Only the last figure added is closed.
 			if (m_Closed)

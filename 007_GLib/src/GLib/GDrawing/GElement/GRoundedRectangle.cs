@@ -171,6 +171,7 @@ namespace GLib.GDrawing.GElement
          // The figure is built in its own path and appended unconnected, so it is not joined to
          // anything already in MyPath.
          MyPath.AddPath(gPath, false);
+         gPath.Dispose();
       }
    }
 }
