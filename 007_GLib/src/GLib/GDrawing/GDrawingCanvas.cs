@@ -252,9 +252,10 @@ namespace GLib.GDrawing
          RectangleF drawingBoundingBox = Camera.UnionOfLayerFullBounds;
          {
             var cameraBounds = Camera.ViewBounds;
-            // With an empty drawing the bounds are 0 by 0, and 0/0 gives NaN, so the method stops.
+            // With an empty drawing the bounds are 0 by 0, and the division gives infinity, so the
+            // method stops.
             double cameraScale = System.Math.Min(cameraBounds.Width / drawingBoundingBox.Width, Camera.ViewBounds.Height / drawingBoundingBox.Height);
-            if (double.IsNaN(cameraScale))
+            if (double.IsNaN(cameraScale) || double.IsInfinity(cameraScale))
             {
                return;
             }
