@@ -192,9 +192,10 @@ namespace CMFGraphics
             }
 
             // The bitmap is first encoded as BMP and reloaded through GDI+ so it can be resized
-            // with System.Drawing; scale 0.8 on a 400x300 render gives a 320x240 result. The
-            // reloaded image and its stream are not disposed here.
-            return ResizeImage(Image.FromStream(new MemoryStream(dataArray)), (int)(renderWidth * scale), (int)(renderHeight * scale));
+            // with System.Drawing; scale 0.8 on a 400x300 render gives a 320x240 result.
+            using (var bmpStream = new MemoryStream(dataArray))
+            using (var bmpImage = Image.FromStream(bmpStream))
+                return ResizeImage(bmpImage, (int)(renderWidth * scale), (int)(renderHeight * scale));
         }
 
         /// <summary>
