@@ -154,16 +154,16 @@ namespace CMFShared
         }
 
         /// <summary>
-        /// Overwrites any existing file at driveFilePath. Neither stream is disposed if the copy
-        /// throws, and the resource stream is never closed.
+        /// Overwrites any existing file at driveFilePath.
         /// </summary>
         public static void CopyStream(string resPath, string driveFilePath)
         {
-            var stream = GetResourceStream(resPath);
-
-            var destination = File.Create(driveFilePath);
-            stream.CopyTo(destination);
-            destination.Close();
+            using (var stream = GetResourceStream(resPath))
+            using (var destination = File.Create(driveFilePath))
+            {
+                stream.CopyTo(destination);
+                destination.Close();
+            }
         }
 
         [DllImport("shlwapi.dll", CharSet = CharSet.Auto)]
