@@ -435,15 +435,22 @@ namespace CMFReportGenerator
                     // becomes "09" and 1.2 becomes "12". Together with the depth, this selects the
                     // profile GIF resource.
                     string thk = string.Format("{0:00}", modelData.ProfileData.Thk * 10);
-                    Bitmap img = new Bitmap(CMFShared.LorvaraCMFSharedFun.GetResourceStream(string.Format("CMFStyle;component/images/MetFloor{0}_{1}l.gif", depth, thk)));
-                    // The GIF is made transparent and then drawn onto a new bitmap that has a
-                    // white outline.
-                    img.MakeTransparent();
-                    Bitmap bmp = new Bitmap(img.Size.Width, img.Size.Height);
-                    Graphics g = Graphics.FromImage(bmp);
-                    g.DrawRectangle(new Pen(new SolidBrush(Color.White)), 0, 0, bmp.Width, bmp.Height);
-                    g.DrawImage(img, 0, 0);
-                    Report.AddEmbeddedImage(new EmbeddedImage(bmp, LorvaraReportHelper.CLSCompliant("ProfileImg" + modelData.GUID)));
+                    using (var gifStream = CMFShared.LorvaraCMFSharedFun.GetResourceStream(string.Format("CMFStyle;component/images/MetFloor{0}_{1}l.gif", depth, thk)))
+                    using (Bitmap img = new Bitmap(gifStream))
+                    {
+                        // The GIF is made transparent and then drawn onto a new bitmap that has a
+                        // white outline.
+                        img.MakeTransparent();
+                        Bitmap bmp = new Bitmap(img.Size.Width, img.Size.Height);
+                        using (Graphics g = Graphics.FromImage(bmp))
+                        using (Brush white = new SolidBrush(Color.White))
+                        using (Pen outline = new Pen(white))
+                        {
+                            g.DrawRectangle(outline, 0, 0, bmp.Width, bmp.Height);
+                            g.DrawImage(img, 0, 0);
+                        }
+                        Report.AddEmbeddedImage(new EmbeddedImage(bmp, LorvaraReportHelper.CLSCompliant("ProfileImg" + modelData.GUID)));
+                    }
                 }
 
 
