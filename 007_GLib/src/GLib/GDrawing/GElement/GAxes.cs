@@ -110,9 +110,11 @@ namespace GLib.GDrawing.GElement
         {
             // Label sizes follow m_TextScale: 8 times it for the axis names and 6 times it for the
             // origin label.
+            Font xFont = m_XText.Font, yFont = m_YText.Font, originFont = m_OriginText.Font;
             m_XText.Font = new Font(m_XText.Font.Name, (float)(m_TextScale * 8));
             m_YText.Font = new Font(m_YText.Font.Name, (float)(m_TextScale * 8));
             m_OriginText.Font = new Font(m_OriginText.Font.Name, (float)(m_TextScale * 6));
+            xFont.Dispose(); yFont.Dispose(); originFont.Dispose();
 
             Vector3 o = ToLocal(X0, Y0, GCoordinateSystem.Origin);
             double x0 = o.X;
