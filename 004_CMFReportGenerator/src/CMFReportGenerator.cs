@@ -443,8 +443,7 @@ namespace CMFReportGenerator
                         img.MakeTransparent();
                         Bitmap bmp = new Bitmap(img.Size.Width, img.Size.Height);
                         using (Graphics g = Graphics.FromImage(bmp))
-                        using (Brush white = new SolidBrush(Color.White))
-                        using (Pen outline = new Pen(white))
+                        using (Pen outline = new Pen(Color.White))
                         {
                             g.DrawRectangle(outline, 0, 0, bmp.Width, bmp.Height);
                             g.DrawImage(img, 0, 0);
