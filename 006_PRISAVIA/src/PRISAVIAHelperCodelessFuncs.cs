@@ -22,10 +22,10 @@ namespace PRISAVIA
             }
 
             if (modGLB.typeofdeck == modGLB.typeofdeck_index.Deep_Deck)
-                Leff_C = Math.Min((double)(member_span / (deck_prop + 1)), clearspan + Deck_bearingW / 1000d);
+                Leff_C = Math.Min(member_span / (deck_prop + 1), clearspan + Deck_bearingW / 1000d);
             else
             {
-                Leff_C = Math.Min((double)(member_span / (deck_prop + 1)), clearspan + Deck_h / 1000d);
+                Leff_C = Math.Min(member_span / (deck_prop + 1), clearspan + Deck_h / 1000d);
             }
 
             // Bays per span times span_type. The result is stored as a double for the caller.
@@ -83,7 +83,6 @@ namespace PRISAVIA
 
         public static string SelectMesh(float MinMesh)
         {
-            string SelectMesh;
             // Slot 0 is never filled or read; the areas sit at 1..6 in mm² per metre, descending.
             var M_Areas = new float[7];
 
@@ -99,44 +98,43 @@ namespace PRISAVIA
             if (MinMesh <= M_Areas[1])
             {
                 modGLB.Mesh.type = "2xA393";
-                modGLB.Mesh.A = (float)M_Areas[1];
+                modGLB.Mesh.A = M_Areas[1];
             }
 
             if (MinMesh <= M_Areas[2])
             {
                 modGLB.Mesh.type = "2xA252";
-                modGLB.Mesh.A = (float)M_Areas[2];
+                modGLB.Mesh.A = M_Areas[2];
             }
 
             if (MinMesh <= M_Areas[3])
             {
                 modGLB.Mesh.type = "A393";
-                modGLB.Mesh.A = (float)M_Areas[3];
+                modGLB.Mesh.A = M_Areas[3];
             }
 
             if (MinMesh <= M_Areas[4])
             {
                 modGLB.Mesh.type = "A252";
-                modGLB.Mesh.A = (float)M_Areas[4];
+                modGLB.Mesh.A = M_Areas[4];
             }
 
             if (MinMesh <= M_Areas[5])
             {
                 modGLB.Mesh.type = "A193";
-                modGLB.Mesh.A = (float)M_Areas[5];
+                modGLB.Mesh.A = M_Areas[5];
             }
 
             if (MinMesh <= M_Areas[6])
             {
                 modGLB.Mesh.type = "A142";
-                modGLB.Mesh.A = (float)M_Areas[6];
+                modGLB.Mesh.A = M_Areas[6];
             }
 
             // getMeshdia doubles single-layer types when Mesh.layer is not 1. For example, A393
             // becomes 2xA393 with A = 786. The value returned is the name after that rename.
             getMeshdia();
-            SelectMesh = modGLB.Mesh.type;
-            return SelectMesh;
+            return modGLB.Mesh.type;
         }
 
 
@@ -474,14 +472,14 @@ namespace PRISAVIA
             // Bar dia is in mm, so this is the bar area in mm². Dividing by 1e6 gives m², and
             // multiplying by 7850 kg/m³ gives kg per metre of bar.
             W_bar = (float)(3.1415926 * Math.Pow((double)(modGLB.Bar.dia / 2f), 2d));
-            W_bar = (float)(W_bar / 1000000f);
-            W_bar = (float)(W_bar * 7850f);
+            W_bar = W_bar / 1000000f;
+            W_bar = W_bar * 7850f;
             // Deck.st is the bar spacing in mm, so n is the bar count per metre width. A zero
             // spacing makes n and the weight infinite. Example: dia 10 gives 78.54 mm², 0.6165
             // kg/m, and with st 300, 3.33 bars give 2.055 kg/m². That is 0.0202 kN/m², and ×1.15
             // gives 0.0232.
             n = 1000f / modGLB.Deck.st;
-            W_bar = (float)(W_bar * n);
+            W_bar = W_bar * n;
             W_bar = (float)(W_bar * 9.81 / 1000d);
             W_bar = (float)(1.15 * W_bar);
             modGLB.Bar.wt = W_bar;
@@ -489,8 +487,8 @@ namespace PRISAVIA
             // Mesh.A is in mm² per metre, so this gives steel volume per m² of slab in one
             // direction. The ×2 below counts both directions. For A142: 142e-6 × 7850 = 1.115
             // kg/m², which is 0.01094 kN/m², and ×2 ×1.15 gives 0.0252 kN/m².
-            W_mesh = (float)(modGLB.Mesh.A / 1000000f);
-            W_mesh = (float)(W_mesh * 7850f);
+            W_mesh = modGLB.Mesh.A / 1000000f;
+            W_mesh = W_mesh * 7850f;
             W_mesh = (float)(W_mesh * 9.81 / 1000d);
             W_mesh = (float)(W_mesh * 2f * 1.15);
             modGLB.Mesh.wt = W_mesh;
@@ -500,13 +498,12 @@ namespace PRISAVIA
 
         public static void calcGeomData(ref float Ap, ref float Aw, ref float Dw, ref float ds, ref float xw)
         {
-            float hw;
             float hp;
             float xp;
 
             // xw is half the horizontal gap between the top and bottom rib widths, all in mm. Dw
             // is the sloping web length from xw and the deck height.
-            xw = (float)Math.Abs((modGLB.Deck.st - modGLB.Deck.wtr - modGLB.Deck.wcr) / 2f);
+            xw = Math.Abs((modGLB.Deck.st - modGLB.Deck.wtr - modGLB.Deck.wcr) / 2f);
             Dw = (float)Math.Sqrt(Math.Pow(xw, 2d) + Math.Pow(modGLB.Deck.h, 2d));
             // Two webs per rib pitch st, scaled to a 1000 mm width and multiplied by the thickness
             // t, give the web area per metre.
@@ -515,9 +512,8 @@ namespace PRISAVIA
             xp = modGLB.Deck.wcr * modGLB.Deck.t * 1000f / modGLB.Deck.st;
             hp = modGLB.Deck.wtr * modGLB.Deck.t * 1000f / modGLB.Deck.st;
             Ap = modGLB.Deck.Ap;
-            hw = modGLB.Deck.yp;
             // ds is the slab depth measured down to the deck centroid height yp.
-            ds = modGLB.Slab.h - hw;
+            ds = modGLB.Slab.h - modGLB.Deck.yp;
         }
 
         /// <summary>
@@ -528,8 +524,7 @@ namespace PRISAVIA
         public static void chkCoverSMD(ref bool Fail)
         {
             Fail = false;
-            string switchVar = modGLB.Mesh.type;
-            switch (switchVar ?? "")
+            switch (modGLB.Mesh.type ?? "")
             {
                 case "A142":
                     {
@@ -669,16 +664,14 @@ namespace PRISAVIA
             //'  yy = ARRAY OF VALUES
             //'   Pos =  ARRAY OF POSITION WHERE PARTICULAR VALUE OCCURS
             Valmax = float.NegativeInfinity;
-            float[] ArrStrings = yy;
-            float num2 = (float)Information.UBound(ArrStrings, 1);
-            float num1 = 1f; 
-            var loopTo = num2;
-            for (num1 = 1f; num1 <= loopTo; num1 = (float)(num1 + 1.0))
+            float upperBound = (float)Information.UBound(yy, 1);
+            float i = 1f; 
+            for (i = 1f; i <= upperBound; i = (float)(i + 1.0))
             {
-                if (yy[(int)Math.Round((double)num1)] > Valmax)
+                if (yy[(int)Math.Round((double)i)] > Valmax)
                 {
-                    Valmax = yy[(int)Math.Round((double)num1)];
-                    Pos_max = Pos[(int)Math.Round((double)num1)];
+                    Valmax = yy[(int)Math.Round((double)i)];
+                    Pos_max = Pos[(int)Math.Round((double)i)];
                 }
             }
         }
@@ -687,19 +680,17 @@ namespace PRISAVIA
         /// Same scan as FindMax, for the smallest value. Index 0 is skipped and the first of equal
         /// minima wins.
         /// </summary>
-        public static void FindMin(float[] Mat1, float[] Posi, ref float Valmax, ref float Position_max)
+        public static void FindMin(float[] Mat1, float[] Posi, ref float Valmin, ref float Position_min)
         {
-            Valmax = float.PositiveInfinity;
-            float[] ArrStrings = Mat1;
-            float num2 = (float)Information.UBound(ArrStrings, 1);
-            float num1 = 1f;
-            var loopTo = num2;
-            for (num1 = 1f; num1 <= loopTo; num1 = (float)(num1 + 1.0))
+            Valmin = float.PositiveInfinity;
+            float upperBound = (float)Information.UBound(Mat1, 1);
+            float i = 1f;
+            for (i = 1f; i <= upperBound; i = (float)(i + 1.0))
             {
-                if (Mat1[(int)Math.Round((double)num1)] < Valmax)
+                if (Mat1[(int)Math.Round((double)i)] < Valmin)
                 {
-                    Valmax = Mat1[(int)Math.Round((double)num1)];
-                    Position_max = Posi[(int)Math.Round((double)num1)];
+                    Valmin = Mat1[(int)Math.Round((double)i)];
+                    Position_min = Posi[(int)Math.Round((double)i)];
                 }
             }
         }
