@@ -83,10 +83,9 @@ namespace CMFShared
         {
             // BaseDirectory ends in a separator, so FileInfo.DirectoryName yields the base
             // directory itself without the trailing slash.
-            var entryAssemblyLocation = new FileInfo(AppDomain.CurrentDomain.BaseDirectory);
+            var baseDirectory = new FileInfo(AppDomain.CurrentDomain.BaseDirectory);
 
-            var InstArchDataPath = new DirectoryInfo(entryAssemblyLocation.DirectoryName);
-            return InstArchDataPath.FullName;
+            return new DirectoryInfo(baseDirectory.DirectoryName).FullName;
         }
 
         /// <summary>
