@@ -21,13 +21,13 @@ namespace CMFAnalysisOutput
                 if (UnityFactors.All(UF => !UF.IsApplicable))
                     return new LorvaraCMFUnityFactorOutput("UnDefined", double.MinValue, LorvaraCMFUnityFactorType.UnDefined, false);
 
-                LorvaraCMFUnityFactorOutput First = UnityFactors.First(UF => UF.IsApplicable);
+                LorvaraCMFUnityFactorOutput Max = UnityFactors.First(UF => UF.IsApplicable);
                 // Only a strictly larger value replaces the current one, so ties keep the earlier
                 // factor.
                 for (int i = 1; i < UnityFactors.Count; i++)
-                    if (UnityFactors[i].IsApplicable && UnityFactors[i].Value > First.Value)
-                        First = UnityFactors[i];
-                return First;
+                    if (UnityFactors[i].IsApplicable && UnityFactors[i].Value > Max.Value)
+                        Max = UnityFactors[i];
+                return Max;
             }
         }
 

@@ -153,7 +153,7 @@ namespace CMFDataModel
         int _number;
         private static int index;
         double _superDeadComponent;
-        double _liveComponenet;
+        double _liveComponent;
         double _width;
         double _thickness;
         /// <summary>
@@ -167,7 +167,7 @@ namespace CMFDataModel
             // each load gets the next number in creation order across all load types and all
             // models. The counter is static and never reset, so numbers keep rising for the life
             // of the process.
-            _number = index = ++index;
+            _number = ++index;
         }
 
         public string Name
@@ -210,9 +210,9 @@ namespace CMFDataModel
 
         public double LiveComponenet
         {
-            get { return _liveComponenet; }
+            get { return _liveComponent; }
             set { 
-                _liveComponenet = value;
+                _liveComponent = value;
                 OnPropertyChanged(CMFShared.LorvaraReflectProUtil.GetProName<LorvaraCMFLoad>(s => s.LiveComponenet));
             }
         }
@@ -362,19 +362,19 @@ namespace CMFDataModel
             // Detaches first, so calling Attach twice with the same handler does not subscribe it
             // twice.
             DeAttach(propertyChanged);
-            foreach (LorvaraCMFPerpendicularLoad obj in AdditionalPerpendicularLoads)
+            foreach (LorvaraCMFPerpendicularLoad load in AdditionalPerpendicularLoads)
             {
-                obj.PropertyChanged += propertyChanged;
+                load.PropertyChanged += propertyChanged;
             }
 
-            foreach (LorvaraCMFParallelLoad obj in AdditionalParallelLoads)
+            foreach (LorvaraCMFParallelLoad load in AdditionalParallelLoads)
             {
-                obj.PropertyChanged += propertyChanged;
+                load.PropertyChanged += propertyChanged;
             }
 
-            foreach (LorvaraCMFPointLoad obj in AdditionalPointLoads)
+            foreach (LorvaraCMFPointLoad load in AdditionalPointLoads)
             {
-                obj.PropertyChanged += propertyChanged;
+                load.PropertyChanged += propertyChanged;
             }
             m_PropertyChanged += propertyChanged;
         }
@@ -385,19 +385,19 @@ namespace CMFDataModel
         /// </summary>
         public void DeAttach(PropertyChangedEventHandler propertyChanged)
         {
-            foreach (LorvaraCMFPerpendicularLoad obj in AdditionalPerpendicularLoads)
+            foreach (LorvaraCMFPerpendicularLoad load in AdditionalPerpendicularLoads)
             {
-                obj.PropertyChanged -= propertyChanged;
+                load.PropertyChanged -= propertyChanged;
             }
 
-            foreach (LorvaraCMFParallelLoad obj in AdditionalParallelLoads)
+            foreach (LorvaraCMFParallelLoad load in AdditionalParallelLoads)
             {
-                obj.PropertyChanged -= propertyChanged;
+                load.PropertyChanged -= propertyChanged;
             }
 
-            foreach (LorvaraCMFPointLoad obj in AdditionalPointLoads)
+            foreach (LorvaraCMFPointLoad load in AdditionalPointLoads)
             {
-                obj.PropertyChanged -= propertyChanged;
+                load.PropertyChanged -= propertyChanged;
             }
             m_PropertyChanged -= propertyChanged;
         }
