@@ -132,47 +132,47 @@ namespace CMFGraphics
 
         public static Image DiaImg(LorvaraCMFGraphOutput data, string unit)
         {
-            var Chat = new LineChartControlLib();
-            Chat.RenderSize = new Size(400, 300);
-            Chat.Background = new SolidColorBrush(Colors.White);
+            var chart = new LineChartControlLib();
+            chart.RenderSize = new Size(400, 300);
+            chart.Background = new SolidColorBrush(Colors.White);
 
             // The chart data and axes are set before layout so the measured chart reflects them.
-            UpdateOutputCharts(Chat, data, unit);
-            double renderHeight = Chat.RenderSize.Height;
-            double renderWidth = Chat.RenderSize.Width;
+            UpdateOutputCharts(chart, data, unit);
+            double renderHeight = chart.RenderSize.Height;
+            double renderWidth = chart.RenderSize.Width;
             // The chart is hosted in a Grid only so it can be laid out and rendered off-screen; it
             // never enters a visual tree on screen.
-            var viewbox = new System.Windows.Controls.Grid { Children = { Chat } };
+            var grid = new System.Windows.Controls.Grid { Children = { chart } };
 
 
             // Measure, Arrange and UpdateLayout must run before rendering, otherwise the grid has
             // no RenderSize and nothing is drawn into the bitmap.
-            viewbox.Measure(new Size(renderWidth, renderHeight));
+            grid.Measure(new Size(renderWidth, renderHeight));
 
-            viewbox.Arrange(new Rect(0, 0, renderWidth, renderHeight));
+            grid.Arrange(new Rect(0, 0, renderWidth, renderHeight));
 
-            viewbox.UpdateLayout();
+            grid.UpdateLayout();
            
-            return GetBmpImage(viewbox, 0.8);
+            return GetBmpImage(grid, 0.8);
         }
 
         /// <summary>
         /// Create a Drawing form form a WPF Grid element
         /// </summary>
-        /// <param name="viewbox"></param>
+        /// <param name="grid"></param>
         /// <returns></returns>
-        public static Image GetBmpImage(Grid viewbox, double scale)
+        public static Image GetBmpImage(Grid grid, double scale)
         {
             //Get the height and width
-            var renderHeight = viewbox.RenderSize.Height;
+            var renderHeight = grid.RenderSize.Height;
 
-            var renderWidth = viewbox.RenderSize.Width;
+            var renderWidth = grid.RenderSize.Width;
 
             //Create bitmap at the right size, at 96 dpi.
 
             var target = new RenderTargetBitmap((int)renderWidth, (int)renderHeight, 96, 96, PixelFormats.Pbgra32);
 
-            target.Render(viewbox);
+            target.Render(grid);
 
             //Build the encoded image
 
