@@ -50,9 +50,9 @@ namespace CMFReportGenerator
         public virtual void Run()
         {
             MemoryStream stream;
-            ReportDataSource[] dataSource;
-            GenerateReport(out stream, out dataSource);
-            ViewReport(stream, dataSource);
+            ReportDataSource[] dataSources;
+            GenerateReport(out stream, out dataSources);
+            ViewReport(stream, dataSources);
         }
 
         /// <summary>
@@ -173,37 +173,37 @@ namespace CMFReportGenerator
             Line line = new Line();
             line.Top = new Inch(Height - 0.1);
             line.Height = new Inch(0.001);
-            line.Width = new Inch(7.21);
+            line.Width = new Inch(ReportItem.FULL_WIDTH);
             pgh.AddReportItem(line);
 
             // Single quotes are written inside the expression and turned into double quotes before
             // it is emitted. Globals.PageNumber and Globals.TotalPages count within the section,
             // unlike the footer's Overall values.
-            Paragraph pagenumbers1 = new Paragraph(new TextRuns(
+            Paragraph pagenumbers = new Paragraph(new TextRuns(
                                         new TextRun()
                                         {
                                             Value = Expression.ReplaceSingleQuoteWithDoubleQuote("='Page ' & Globals.PageNumber &  ' of '  & Globals.TotalPages"),
                                             FontSize = new Point(10),
                                             FontFamily = LorvaraReportHelper.FONTFAMILY
                                         }));
-            pagenumbers1.TextAlign = TextAlign.Right;
+            pagenumbers.TextAlign = TextAlign.Right;
 
-            var tb = new Textbox(pagenumbers1) { TextboxStyle = new TextboxStyle() { VerticalAlign = VerticalAlign.Middle } };
+            var tb = new Textbox(pagenumbers) { TextboxStyle = new TextboxStyle() { VerticalAlign = VerticalAlign.Middle } };
             tb.Top = new Inch(0);
             tb.Height = new Inch(Height);
             tb.Left = new Inch(5.6);
             pgh.AddReportItem(tb);
 
-            Paragraph pagenumbers = new Paragraph(new TextRuns(
+            Paragraph calculationName = new Paragraph(new TextRuns(
                                         new TextRun()
                                         {
                                             Value = CMFShared.LorvaraCMFSharedFun.PathCompactPathEx("Calculation Name:" + modelName, 75),
                                             FontSize = new Point(9),
                                             FontFamily = LorvaraReportHelper.FONTFAMILY
                                         }));
-            pagenumbers.TextAlign = TextAlign.Left;
+            calculationName.TextAlign = TextAlign.Left;
 
-            tb = new Textbox(pagenumbers) { TextboxStyle = new TextboxStyle() { VerticalAlign = VerticalAlign.Middle } };
+            tb = new Textbox(calculationName) { TextboxStyle = new TextboxStyle() { VerticalAlign = VerticalAlign.Middle } };
             tb.Top = new Inch(0);
             tb.Height = new Inch(Height);
             pgh.AddReportItem(tb);
@@ -218,7 +218,7 @@ namespace CMFReportGenerator
             Line line = new Line();
             line.Top = new Inch(0.1);
             line.Height = new Inch(0.001);
-            line.Width = new Inch(7.21);
+            line.Width = new Inch(ReportItem.FULL_WIDTH);
             pgf.AddReportItem(line);
 
             Paragraph pagenumbers = new Paragraph(new TextRuns(
@@ -424,8 +424,7 @@ namespace CMFReportGenerator
                 {
                     CMFGraphics.LorvaraCMFGeneralArrangementGraph gaGraph = new CMFGraphics.LorvaraCMFGeneralArrangementGraph { Size = new Size(500, 150) };
                     gaGraph.UpdateView(modelData, 0.8f);
-                    System.Drawing.Image img = gaGraph.ToImage(1f);
-                    Report.AddEmbeddedImage(new EmbeddedImage(img, LorvaraReportHelper.CLSCompliant("GAImg" + modelData.GUID)));
+                    Report.AddEmbeddedImage(new EmbeddedImage(gaGraph.ToImage(1f), LorvaraReportHelper.CLSCompliant("GAImg" + modelData.GUID)));
                 }
 
                 if (LorvaraReportHelper.Options.PrintingFullOutput && LorvaraReportHelper.Options.PrintingProfileDetails)
@@ -455,11 +454,11 @@ namespace CMFReportGenerator
 
                 if (modelData.ApplyAddLoading && modelData.HasAppliedAddLoads() && LorvaraReportHelper.Options.PrintingFullOutput && LorvaraReportHelper.Options.PrintingAddLoadDia)
                 {
-                    CMFGraphics.LorvaraCMFAddLoadsGraph addLoadsGarph = new CMFGraphics.LorvaraCMFAddLoadsGraph();
-                    addLoadsGarph.Width = 350;
-                    addLoadsGarph.Height = 250;
-                    addLoadsGarph.UpdateView(modelData);
-                    Report.AddEmbeddedImage(new EmbeddedImage(addLoadsGarph.ToImage(), LorvaraReportHelper.CLSCompliant("LoadingImg" + modelData.GUID)));
+                    CMFGraphics.LorvaraCMFAddLoadsGraph addLoadsGraph = new CMFGraphics.LorvaraCMFAddLoadsGraph();
+                    addLoadsGraph.Width = 350;
+                    addLoadsGraph.Height = 250;
+                    addLoadsGraph.UpdateView(modelData);
+                    Report.AddEmbeddedImage(new EmbeddedImage(addLoadsGraph.ToImage(), LorvaraReportHelper.CLSCompliant("LoadingImg" + modelData.GUID)));
                 }
 
                 //Diagrams

@@ -13,8 +13,7 @@ namespace CMFReportGenerator.Builders
     {
         public static void Build(LorvaraCMFReportGenerator reportGenerator, LorvaraCMFModelData model)
         {
-            var tbl = new LorvaraCMFHeaderTable(model.Name);
-            reportGenerator.AddTable(tbl);
+            reportGenerator.AddTable(new LorvaraCMFHeaderTable(model.Name));
         }
     }
 }

@@ -44,12 +44,10 @@ namespace CMFReportGenerator.Builders
                 Width = new Point(1)
             };
 
-            var modelDetailsTableStyle = new TextboxStyle
+            return new TextboxStyle
             {
                 Border = border
             };
-
-            return modelDetailsTableStyle;
         }
     }
 }

@@ -24,8 +24,7 @@ namespace CMFReportGenerator.Builders
 
 
             // Heading
-            string result = "2. Overall Summary [" + (analysisOutput.Passed ? "SECTION ADEQUATE" : "SECTION INADEQUATE") + "]";
-            reportGenerator.AddHeader1(result);
+            reportGenerator.AddHeader1("2. Overall Summary [" + (analysisOutput.Passed ? "SECTION ADEQUATE" : "SECTION INADEQUATE") + "]");
 
             var sumTable = new LorvaraCMFCommonTable();
             sumTable.ColWidths = new double[] { 1, 1.50, 1.50, 1.50 };
@@ -101,15 +100,15 @@ namespace CMFReportGenerator.Builders
             }
         }
 
-        private static void AddRow(LorvaraCMFCommonTable tbl, string str1, string str2, LorvaraCMFUnityFactorOutput UF)
+        private static void AddRow(LorvaraCMFCommonTable tbl, string checkGroup, string stageName, LorvaraCMFUnityFactorOutput UF)
         {
             if (UF.IsApplicable)
             {
-                tbl.AddRow(str1, str2, Passed(UF.Passed, UF.IsServCheck), "Max Unity Factor = " + LorvaraCMFSharedFun.UFFrmt(UF.Value));
+                tbl.AddRow(checkGroup, stageName, Passed(UF.Passed, UF.IsServCheck), "Max Unity Factor = " + LorvaraCMFSharedFun.UFFrmt(UF.Value));
             }
             else
             {
-                tbl.AddRow(str1, str2, "N/A");
+                tbl.AddRow(checkGroup, stageName, "N/A");
             }
         }
     }

@@ -34,7 +34,7 @@ namespace CMFReportGenerator.Builders.BS
             reportGenerator.AddHeader2("• Span");
             // Spans within 0.01 of each other count as equal. The same tolerance appears in the
             // other checks, though those use > rather than >=.
-            if (o.spanType == 2) if (Math.Abs(o.span1 - o.span2) >= 0.01) reportGenerator.AddText("Note: Critical span is longer span");
+            if (o.spanType == o.stDOUBLEorCONTINUOUS) if (Math.Abs(o.span1 - o.span2) >= 0.01) reportGenerator.AddText("Note: Critical span is longer span");
             LorvaraCMFCommonTable t = new LorvaraCMFCommonTable();
             t.ColWidths = LorvaraReportHelper.GetWidths(3);
             t.AddRow("Effective span Le, is the smaller of", "");
@@ -106,7 +106,7 @@ namespace CMFReportGenerator.Builders.BS
 
             // Unequal double spans take the applied shear at the longer span's end reaction,
             // reduced by the load over deck_leff. Otherwise Va1 is used.
-            if (o.spanType == 2 && Math.Abs(o.span1 - o.span2) >= 0.01)
+            if (o.spanType == o.stDOUBLEorCONTINUOUS && Math.Abs(o.span1 - o.span2) >= 0.01)
             {
                 t.AddRow("End reaction (longer span)", Frm(o.cs_RLM, "kN/m"));
                 string eqp = eq + $@"{LorvaraReportHelper.FM(o.cs_RLM)} - {LorvaraReportHelper.FM(o.cs_udlT)} *{LorvaraReportHelper.FM(o.deck_leff)}";
@@ -236,22 +236,22 @@ namespace CMFReportGenerator.Builders.BS
             }
 
                 
-            string shareEqStr = "";
+            string shearEqStr = "";
 
             // The unequal-span case uses cs_VaM and cs_Man. FPS == 2 uses Va3, and three or more
             // uses Va1. Only the printed terms change; the unity factor shown is always
             // MomentShearInteractionUF.
             if (o.spanType == o.stDOUBLEorCONTINUOUS && Math.Abs(o.span1 - o.span2) > 0.01)
-                shareEqStr = string.Format("( {0} / {1} )^2 + ( {2} / {3} )^2", LorvaraReportHelper.FM(o.cs_VaM), LorvaraReportHelper.FM(o.cs_Vr), LorvaraReportHelper.FM(o.cs_Man), LorvaraReportHelper.FM(o.cs_MrN));
+                shearEqStr = string.Format("( {0} / {1} )^2 + ( {2} / {3} )^2", LorvaraReportHelper.FM(o.cs_VaM), LorvaraReportHelper.FM(o.cs_Vr), LorvaraReportHelper.FM(o.cs_Man), LorvaraReportHelper.FM(o.cs_MrN));
             else if (FPS == 2)
-                shareEqStr = string.Format("( {0} / {1} )^2 + ( {2} / {3} )^2", LorvaraReportHelper.FM(o.Va3), LorvaraReportHelper.FM(o.cs_Vr), LorvaraReportHelper.FM(o.cs_ManW), LorvaraReportHelper.FM(o.cs_MrN));
+                shearEqStr = string.Format("( {0} / {1} )^2 + ( {2} / {3} )^2", LorvaraReportHelper.FM(o.Va3), LorvaraReportHelper.FM(o.cs_Vr), LorvaraReportHelper.FM(o.cs_ManW), LorvaraReportHelper.FM(o.cs_MrN));
             else
-                shareEqStr = string.Format("( {0} / {1} )^2 + ( {2} / {3} )^2", LorvaraReportHelper.FM(o.Va1), LorvaraReportHelper.FM(o.cs_Vr), LorvaraReportHelper.FM(o.cs_ManW), LorvaraReportHelper.FM(o.cs_MrN));
+                shearEqStr = string.Format("( {0} / {1} )^2 + ( {2} / {3} )^2", LorvaraReportHelper.FM(o.Va1), LorvaraReportHelper.FM(o.cs_Vr), LorvaraReportHelper.FM(o.cs_ManW), LorvaraReportHelper.FM(o.cs_MrN));
 
 
 
             t = LorvaraReportHelper.AddThreeColTable(reportGenerator);
-            t.AddRow("UNITY FACTOR", eq + shareEqStr);
+            t.AddRow("UNITY FACTOR", eq + shearEqStr);
 
             t.AddRow("", eq + LorvaraReportHelper.UFLimitFormat(o.MomentShearInteractionUF), LorvaraReportHelper.Passed(o.MomentShearInteractionUF));
             // The uplift rows are printed only for unequal double or continuous spans. A negative
@@ -291,7 +291,7 @@ namespace CMFReportGenerator.Builders.BS
 
             // This uses exact inequality, unlike the 0.01 tolerance used elsewhere, so nearly
             // equal spans still print the location note.
-            if (o.spanType == 2)
+            if (o.spanType == o.stDOUBLEorCONTINUOUS)
                 if (o.span1 != o.span2)
                     reportGenerator.AddText("Max deflection is at " + Frm(o.cs_xmP, "m") + " from support in longer span.");
 

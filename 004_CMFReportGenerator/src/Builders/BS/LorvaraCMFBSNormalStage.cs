@@ -158,7 +158,7 @@ namespace CMFReportGenerator.Builders.BS
          }
 
          //clause 6.4.1: Longitudinal shear bond resistance (Vd):
-         string analysisOutputFm = string.Format("( 1000 * {0} / 1.25 ) * [ {1} * {2} / ( 1000 * ( {3} * 1000 )) + {4:#0.0000} * sqrt({5}) ] / 1000 ",
+         string deckBondFormula = string.Format("( 1000 * {0} / 1.25 ) * [ {1} * {2} / ( 1000 * ( {3} * 1000 )) + {4:#0.0000} * sqrt({5}) ] / 1000 ",
                analysisOutput.deck_dd, LorvaraReportHelper.FM(analysisOutput.deck_Mr), LorvaraReportHelper.FM(analysisOutput.deck_ap), LorvaraReportHelper.FM(analysisOutput.ns_Lv), analysisOutput.deck_Kr, LorvaraReportHelper.FM(analysisOutput.slab_fcu));
 
          // With bar reinforcement the resistance is the smaller of (Vs1 + Vs2) and 2 * Vs1, so
@@ -178,14 +178,14 @@ namespace CMFReportGenerator.Builders.BS
                  LorvaraReportHelper.FM(fAreabot), LorvaraReportHelper.FM(fSpartobot), LorvaraReportHelper.FM(analysisOutput.ns_Lv));
 
             table.AddRow("Bond Resistance (Clause 6.4.1)", "is the smaller of (Vs1+Vs2) or (2*Vs1) where:");
-            table.AddRow("Vs1", eq + analysisOutputFm);
+            table.AddRow("Vs1", eq + deckBondFormula);
             table.AddRow("");
             table.AddRow("Vs2", eq + barFormula);
 
          }
          else
          {
-            table.AddRow("Bond Resistance (Clause 6.4.1)", eq + analysisOutputFm);
+            table.AddRow("Bond Resistance (Clause 6.4.1)", eq + deckBondFormula);
          }
 
          // ns_V_deck and ns_V_stud are held in N/m, hence the divide by 1000 to print kN/m.
@@ -250,19 +250,19 @@ namespace CMFReportGenerator.Builders.BS
          table.AddRow("Clause 6.6.1(a) imposed load deflection", Frm(analysisOutput.ns_def, "mm"));
 
          //define limits
-         double actual = analysisOutput.slab_Leff * 1000 / analysisOutput.lLoad_idL;
+         double spanLimit = analysisOutput.slab_Leff * 1000 / analysisOutput.lLoad_idL;
 
          // we have the imposed load deflection limit
-         double ratio = Math.Min(actual, analysisOutput.lLoad_idLA);
+         double allowable = Math.Min(spanLimit, analysisOutput.lLoad_idLA);
 
          //define UF and pass condition
-         var ufDef = new LorvaraCMFUnityFactorOutput("uf_ns_def", analysisOutput.ns_def / ratio, LorvaraCMFUnityFactorType.SmallerSatisfactory);
+         var ufDef = new LorvaraCMFUnityFactorOutput("uf_ns_def", analysisOutput.ns_def / allowable, LorvaraCMFUnityFactorType.SmallerSatisfactory);
          bool def_pass = ufDef.Passed;
 
          // The sign reads limit against deflection, so a pass prints "limit ≥ deflection".
-         string sfactor = def_pass ? " ≥ " : " < ";
+         string comparisonOperator = def_pass ? " ≥ " : " < ";
          string sOutput = def_pass ? "SATISFACTORY" : "UNSATISFACTORY";
-         table.AddRow("Allowable deflection", string.Format("{0} mm {1} {2} mm (UF={3})", LorvaraReportHelper.FM(ratio), sfactor, LorvaraReportHelper.FM(analysisOutput.ns_def), LorvaraCMFSharedFun.UFFrmt(ufDef.Value)), sOutput);
+         table.AddRow("Allowable deflection", string.Format("{0} mm {1} {2} mm (UF={3})", LorvaraReportHelper.FM(allowable), comparisonOperator, LorvaraReportHelper.FM(analysisOutput.ns_def), LorvaraCMFSharedFun.UFFrmt(ufDef.Value)), sOutput);
 
          // Clause 6.6.1(b) total deflection
          double totalDef = analysisOutput.ns_def + analysisOutput.ns_defA;
@@ -271,17 +271,17 @@ namespace CMFReportGenerator.Builders.BS
 
          table.AddRow("Clause 6.6.1(b) total deflection", Frm(totalDef, "mm"));
 
-         actual = analysisOutput.slab_Leff * 1000 / analysisOutput.lLoad_tdL;
+         spanLimit = analysisOutput.slab_Leff * 1000 / analysisOutput.lLoad_tdL;
 
-         ratio = Math.Min(actual, analysisOutput.lLoad_tdLA);
+         allowable = Math.Min(spanLimit, analysisOutput.lLoad_tdLA);
 
-         ufDef = new LorvaraCMFUnityFactorOutput("uf_ns_def", totalDef / ratio, LorvaraCMFUnityFactorType.SmallerSatisfactory);
+         ufDef = new LorvaraCMFUnityFactorOutput("uf_ns_def", totalDef / allowable, LorvaraCMFUnityFactorType.SmallerSatisfactory);
          def_pass = ufDef.Passed;
 
-         sfactor = def_pass ? " ≥ " : " < ";
+         comparisonOperator = def_pass ? " ≥ " : " < ";
          sOutput = def_pass ? "SATISFACTORY" : "UNSATISFACTORY";
 
-         table.AddRow("Allowable deflection", string.Format("{0}mm {1} {2} mm (UF={3})", LorvaraReportHelper.FM(ratio), sfactor, LorvaraReportHelper.FM(totalDef), LorvaraCMFSharedFun.UFFrmt(ufDef.Value)), sOutput);
+         table.AddRow("Allowable deflection", string.Format("{0}mm {1} {2} mm (UF={3})", LorvaraReportHelper.FM(allowable), comparisonOperator, LorvaraReportHelper.FM(totalDef), LorvaraCMFSharedFun.UFFrmt(ufDef.Value)), sOutput);
       }
 
       private static void PrntFireCheck(LorvaraCMFReportGenerator reportGenerator, LorvaraCMFModelData model)
@@ -316,9 +316,8 @@ namespace CMFReportGenerator.Builders.BS
          table.AddRow("", eq + Frm(analysisOutput.fire_SLW, "kN/m²"));
 
          //Fire Load Calculation
-         double value = analysisOutput.fire_Pro;
          string fire_il1_multi = string.Format("{0} * {1} * {2}", LorvaraReportHelper.FM(model.DesignSettings.Psf_Fire),
-                LorvaraReportHelper.FM(value), LorvaraReportHelper.FM(analysisOutput.Fire_ilo));
+                LorvaraReportHelper.FM(analysisOutput.fire_Pro), LorvaraReportHelper.FM(analysisOutput.Fire_ilo));
 
          table.AddRow("Non-permanent fire imposed load", eq + fire_il1_multi);
          table.AddRow("", eq + Frm(analysisOutput.fire_FIL1, "kN/m²"));

@@ -111,8 +111,8 @@ namespace CMFReportGenerator.Builders.EC {
             }
 
 			reportGenerator.AddHeader2("Vertical Shear (BS EN 1992-1-1 Clause 6.2.2)");
-			var table1 = LorvaraReportHelper.AddThreeColTable(reportGenerator);
-			table1.AddRow("Maximum applied shear", Frm(output.ns_Va, "kN/m"));
+			var verticalShearTable = LorvaraReportHelper.AddThreeColTable(reportGenerator);
+			verticalShearTable.AddRow("Maximum applied shear", Frm(output.ns_Va, "kN/m"));
 
 			// Both candidate expressions are shown, but the resistance reported is ns_Vr, already
 			// taken from the analysis.
@@ -125,12 +125,12 @@ namespace CMFReportGenerator.Builders.EC {
 				LorvaraReportHelper.FM(output.slab_fck), LorvaraReportHelper.FM(output.VertShear_bw), LorvaraReportHelper.FM(output.VertShear_dp),
 				LorvaraReportHelper.FM(output.deck_Pw));
 
-			table1.AddRow("Vertical shear resistance is the greater of:");
-			table1.AddRow("", f1);
-			table1.AddRow("", f2);
-			table1.AddRow("" , eq + Frm(output.ns_Vr, "kN/m"));
-			table1.AddRow("UNITY FACTOR", eq + string.Format("{0}/{1}", LorvaraReportHelper.FM(output.ns_Va), LorvaraReportHelper.FM(output.ns_Vr)));
-			table1.AddRow("", eq + LorvaraReportHelper.UFLimitFormat(output.SlabVerticalShearUF), LorvaraReportHelper.Passed(output.SlabVerticalShearUF));
+			verticalShearTable.AddRow("Vertical shear resistance is the greater of:");
+			verticalShearTable.AddRow("", f1);
+			verticalShearTable.AddRow("", f2);
+			verticalShearTable.AddRow("" , eq + Frm(output.ns_Vr, "kN/m"));
+			verticalShearTable.AddRow("UNITY FACTOR", eq + string.Format("{0}/{1}", LorvaraReportHelper.FM(output.ns_Va), LorvaraReportHelper.FM(output.ns_Vr)));
+			verticalShearTable.AddRow("", eq + LorvaraReportHelper.UFLimitFormat(output.SlabVerticalShearUF), LorvaraReportHelper.Passed(output.SlabVerticalShearUF));
 
 			reportGenerator.AddHeader2("Punching Shear (BS EN 1994-1-1 Clause 9.7.6)");
 			// A punching unity factor of exactly zero is read as "no concentrated loads". The
@@ -139,16 +139,16 @@ namespace CMFReportGenerator.Builders.EC {
 				reportGenerator.AddText("N/A - no concentrated loads have been applied");
 				return;
 			}
-			var table3 = LorvaraReportHelper.AddThreeColTable(reportGenerator);
-			table3.AddRow("Critical load for punching shear", output.punch_failLoad);
-			table3.AddRow("At the critical concentrated load: ");
-			table3.AddRow("Area of perimeter of concentrated load ", Frm(output.punch_ShearA_conc, "mm²"));
-			table3.AddRow("Area of control perimeter ", Frm(output.punch_ShearA_control, "mm²"));
+			var punchingTable = LorvaraReportHelper.AddThreeColTable(reportGenerator);
+			punchingTable.AddRow("Critical load for punching shear", output.punch_failLoad);
+			punchingTable.AddRow("At the critical concentrated load: ");
+			punchingTable.AddRow("Area of perimeter of concentrated load ", Frm(output.punch_ShearA_conc, "mm²"));
+			punchingTable.AddRow("Area of control perimeter ", Frm(output.punch_ShearA_control, "mm²"));
 			// The resistance shown is the smaller, governing one of nu_Rdmax and nu_Rdc.
-			table3.AddRow("Punching shear resistance ", Frm(Math.Min(output.punch_nu_Rdmax, output.punch_nu_Rdc), "N/mm²"));
-			table3.AddRow("Punching load ", Frm(output.punch_punchVMax, "kN"));
-			table3.AddRow("Applied punching shear resistance ", Frm(output.punch_punchVdes, "kN"));
-            table3.AddRow("UNITY FACTOR", eq + LorvaraReportHelper.UFLimitFormat(output.SlabShearPunchUF), LorvaraReportHelper.Passed(output.SlabShearPunchUF));
+			punchingTable.AddRow("Punching shear resistance ", Frm(Math.Min(output.punch_nu_Rdmax, output.punch_nu_Rdc), "N/mm²"));
+			punchingTable.AddRow("Punching load ", Frm(output.punch_punchVMax, "kN"));
+			punchingTable.AddRow("Applied punching shear resistance ", Frm(output.punch_punchVdes, "kN"));
+            punchingTable.AddRow("UNITY FACTOR", eq + LorvaraReportHelper.UFLimitFormat(output.SlabShearPunchUF), LorvaraReportHelper.Passed(output.SlabShearPunchUF));
         }
 
 		static void PrntBendingResistanceCheck(LorvaraCMFReportGenerator reportGenerator, LorvaraCMFModelData model) {
@@ -193,53 +193,53 @@ namespace CMFReportGenerator.Builders.EC {
 		static void PrntDeflectionCheck(LorvaraCMFReportGenerator reportGenerator, LorvaraCMFModelData model) {
 			var output = LorvaraReportHelper.GetAnalysisOutput(model);
 			reportGenerator.AddHeader2("• Deflection Check");
-			var table1 = new LorvaraCMFCommonTable();
-			table1.ColWidths = LorvaraReportHelper.GetWidths(3);
-			table1.TextAligns[2] = TextAlign.Right;
+			var table = new LorvaraCMFCommonTable();
+			table.ColWidths = LorvaraReportHelper.GetWidths(3);
+			table.TextAligns[2] = TextAlign.Right;
 			// The colour expression compares against the literal 'SATISFACTORY'. The strings
 			// written to column 2 below must match it exactly, or the cell turns red.
-			table1.ColorExpressions[2] = Expression.ReplaceSingleQuoteWithDoubleQuote("=Iif(Fields!Col2.Value = 'SATISFACTORY', 'Blue', 'Red')");
-            reportGenerator.AddCommonTable(table1);
-			table1.AddRow("Deflection Properties:");
-			table1.AddRow("Modular ratio", Frm(output.slab_alpha));
-			table1.AddRow("Uncracked section inertia", Frm(output.slab_Ixu, "mm4"));
-			table1.AddRow("Cracked section inertia ", Frm(output.slab_Ixc, "mm4"));
+			table.ColorExpressions[2] = Expression.ReplaceSingleQuoteWithDoubleQuote("=Iif(Fields!Col2.Value = 'SATISFACTORY', 'Blue', 'Red')");
+            reportGenerator.AddCommonTable(table);
+			table.AddRow("Deflection Properties:");
+			table.AddRow("Modular ratio", Frm(output.slab_alpha));
+			table.AddRow("Uncracked section inertia", Frm(output.slab_Ixu, "mm4"));
+			table.AddRow("Cracked section inertia ", Frm(output.slab_Ixc, "mm4"));
 
-			table1.AddRow("Deflection Checks:");
-            table1.AddRow("Variable action deflection", Frm(output.ns_def, "mm"));
+			table.AddRow("Deflection Checks:");
+            table.AddRow("Variable action deflection", Frm(output.ns_def, "mm"));
 			// The allowable value is the smaller of the span/ratio limit and the absolute limit.
 			// For example, Le 3.6 m with ratio 360 gives 10 mm; against a 20 mm limit, 10 mm
 			// governs.
-			double val = Math.Min(output.slab_Leff * 1000 / output.lLoad_idL, output.lLoad_idLA);
-			bool b = new LorvaraCMFUnityFactorOutput("uf_def", output.ns_def / val).Passed;
-			string be = b ? "SATISFACTORY" : "UNSATISFACTORY";
-			table1.AddRow("Allowable deflection", Frm(val, "mm"), be);
+			double allowable = Math.Min(output.slab_Leff * 1000 / output.lLoad_idL, output.lLoad_idLA);
+			bool passed = new LorvaraCMFUnityFactorOutput("uf_def", output.ns_def / allowable).Passed;
+			string status = passed ? "SATISFACTORY" : "UNSATISFACTORY";
+			table.AddRow("Allowable deflection", Frm(allowable, "mm"), status);
 
 			// Total deflection adds ns_defA and ns_defpr to the variable action deflection.
-			double res = output.ns_def + output.ns_defA + output.ns_defpr;
-			table1.AddRow("Total deflection ", Frm(res, "mm"));
+			double totalDef = output.ns_def + output.ns_defA + output.ns_defpr;
+			table.AddRow("Total deflection ", Frm(totalDef, "mm"));
 			// The same rule applies here with the total-deflection ratio and absolute limit.
-			val = Math.Min(output.lLoad_tdLA, 1000 * output.slab_Leff / output.lLoad_tdL);
-			b = new LorvaraCMFUnityFactorOutput("uf_def", res / val).Passed;
-			be = b ? "SATISFACTORY" : "UNSATISFACTORY";
-			table1.AddRow("Allowable deflection ", Frm(val, "mm"), be);
+			allowable = Math.Min(output.lLoad_tdLA, 1000 * output.slab_Leff / output.lLoad_tdL);
+			passed = new LorvaraCMFUnityFactorOutput("uf_def", totalDef / allowable).Passed;
+			status = passed ? "SATISFACTORY" : "UNSATISFACTORY";
+			table.AddRow("Allowable deflection ", Frm(allowable, "mm"), status);
 		}
 
 		static void DynamicSensitivityCheck(LorvaraCMFReportGenerator reportGenerator, LorvaraCMFModelData model) {
 			var output = LorvaraReportHelper.GetAnalysisOutput(model);
 			reportGenerator.AddHeader2("• Dynamic Sensitivity Check");
 
-			var table1 = LorvaraReportHelper.AddThreeColTable(reportGenerator);
+			var table = LorvaraReportHelper.AddThreeColTable(reportGenerator);
 			// Dividing by 10000 converts mm4 to cm4.
-			table1.AddRow("Dynamic inertia (cracked section)", Frm(output.deck_Ix_dyn / 10000, "cm4"), "");
-			table1.AddRow("Maximum deflection", Frm(output.ns_defD, "mm"), "");
+			table.AddRow("Dynamic inertia (cracked section)", Frm(output.deck_Ix_dyn / 10000, "cm4"), "");
+			table.AddRow("Maximum deflection", Frm(output.ns_defD, "mm"), "");
 			// Frequency is 18/sqrt(deflection in mm). For example, 4 mm gives 9 Hz. A zero
 			// deflection yields infinity.
-			table1.AddRow("Frequency", Frm(18 / Math.Sqrt(output.ns_defD), "Hz"), "");
+			table.AddRow("Frequency", Frm(18 / Math.Sqrt(output.ns_defD), "Hz"), "");
             // The displayed ratio is the required frequency over the computed one. The pass/fail
             // result itself comes from NaturalFrequencyUF.
-            table1.AddRow("UNITY FACTOR", eq + string.Format("{0}/{1}", LorvaraReportHelper.FM(output.lLoad_NFL), LorvaraReportHelper.FM(18 / Math.Sqrt(output.ns_defD))));
-            table1.AddRow("", eq + LorvaraReportHelper.UFLimitFormat(output.NaturalFrequencyUF), LorvaraReportHelper.Passed(output.NaturalFrequencyUF));
+            table.AddRow("UNITY FACTOR", eq + string.Format("{0}/{1}", LorvaraReportHelper.FM(output.lLoad_NFL), LorvaraReportHelper.FM(18 / Math.Sqrt(output.ns_defD))));
+            table.AddRow("", eq + LorvaraReportHelper.UFLimitFormat(output.NaturalFrequencyUF), LorvaraReportHelper.Passed(output.NaturalFrequencyUF));
         }
 
 		/// <summary>
