@@ -24,8 +24,7 @@ namespace GLib.GDrawing.GElement
         }
         public static GArc CreateArc(float x, float y, float width, float height, float startAngle, float sweepAngle, bool closed)
         {
-            GArc arc = new GArc(x, y, width, height, startAngle, sweepAngle, closed);
-            return arc;
+            return new GArc(x, y, width, height, startAngle, sweepAngle, closed);
         }
         /// <summary>
         /// Position and size are converted from input units to graphic units; the angles are kept

@@ -136,15 +136,15 @@ namespace GLib.GDrawing.GElement
             m_YAxis.AddLine((float)x0, (float)y0, (float)x0, (float)(y0 + 50));
 
             //x-轴
-            Pen pen = new Pen(this.XAxisColor);
-            pen.EndCap = LineCap.ArrowAnchor;
+            Pen xAxisPen = new Pen(this.XAxisColor);
+            xAxisPen.EndCap = LineCap.ArrowAnchor;
             m_XAxis.Pen.Dispose();
-            m_XAxis.Pen = pen;
+            m_XAxis.Pen = xAxisPen;
 
-            Pen pen2 = new Pen(this.YAxisColor);
-            pen2.EndCap = LineCap.ArrowAnchor;
+            Pen yAxisPen = new Pen(this.YAxisColor);
+            yAxisPen.EndCap = LineCap.ArrowAnchor;
             m_YAxis.Pen.Dispose();
-            m_YAxis.Pen = pen2;
+            m_YAxis.Pen = yAxisPen;
         }
 
         /// <summary>

@@ -21,8 +21,7 @@ namespace GLib.GDrawing.GElement
 
         public static GCircle CreateCircle()
         {
-            GCircle circle = new GCircle();
-            return circle;
+            return new GCircle();
         }
 
         protected override void DrawPath()

@@ -32,8 +32,7 @@ namespace GLib.GDrawing.GElement
         }
         public static GCompositeElement CreateComposite()
         {
-            GCompositeElement pc = new GCompositeElement();
-            return pc;
+            return new GCompositeElement();
         }
     }
 }

@@ -220,11 +220,7 @@ namespace GLib.GDrawing.GElement
             // The node's local (0, 0) is expressed in parent coordinates, so the difference to
             // (dx, dy) moves that point onto the target.
             PointF origin = WrappedNode.LocalToParent(new PointF(0, 0));
-            double oldX = origin.X;
-            double oldY = origin.Y;
-            double offsetX = dx - oldX;
-            double offsetY = dy - oldY;
-            OffsetBy(offsetX, offsetY);
+            OffsetBy(dx - origin.X, dy - origin.Y);
         }
 
         protected void CenterOnPoint(double x, double y)
@@ -276,9 +272,9 @@ namespace GLib.GDrawing.GElement
             return l.ToArray();
         }
 
-        #region Geometic Transformations
+        #region Geometric Transformations
 
-        // geometirc
+        // geometric
         internal Vector3 GlobalToLocal(double x, double y)
         {
             return new Vector3(WrappedNode.GlobalToLocal(new PointF((float)x, (float)y)));

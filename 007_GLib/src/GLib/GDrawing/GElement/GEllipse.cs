@@ -35,8 +35,7 @@ namespace GLib.GDrawing.GElement
 
       public static GEllipse CreateEllipse()
       {
-         GEllipse ellipse = new GEllipse();
-         return ellipse;
+         return new GEllipse();
       }
 
       public void SetDimensions(double width, double height)

@@ -35,8 +35,7 @@ namespace GLib.GDrawing.GElement
 		internal virtual void AddInputEventListener (GCore.Event.PInputEventListener listener)
 		{
 			// The cast relies on WrappedNode still being the PLayer created in the constructor.
-			GCore.PLayer myLayer = (GCore.PLayer)WrappedNode;
-			myLayer.AddInputEventListener (listener);
+			((GCore.PLayer)WrappedNode).AddInputEventListener (listener);
 		}
 
 

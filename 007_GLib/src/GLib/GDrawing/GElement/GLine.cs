@@ -47,8 +47,7 @@ namespace GLib.GDrawing.GElement
 
       public static GLine CreateLine()
       {
-         GLine newLine = new GLine();
-         return newLine;
+         return new GLine();
       }
 
       /// <summary>
@@ -74,7 +73,7 @@ namespace GLib.GDrawing.GElement
          // (10,0) and the point (3,5) give (3,0).
          Vector3 proj1 = v1 * Vector3.DotProduct(v1, wpm1) / (v1.Magnitude * v1.Magnitude);
 
-         Vector3 ret = new Vector3(m_StartPoint + proj1);
+         Vector3 ret = m_StartPoint + proj1;
 
          return this.GraphicToInputUnit(SysToSys(ret, GCoordinateSystem.Origin, coorSys));
       }

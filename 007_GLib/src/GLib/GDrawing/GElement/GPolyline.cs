@@ -34,8 +34,7 @@ namespace GLib.GDrawing.GElement
 
 		public static GPolyline CreatePolyline ()
 		{
-			GPolyline p = new GPolyline ();
-			return p;
+			return new GPolyline ();
 		}
 
 		public void AddPoints (Vector3[] points, double radius, GCoordinateSystem coorSys)

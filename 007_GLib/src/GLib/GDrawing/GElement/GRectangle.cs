@@ -33,8 +33,7 @@ namespace GLib.GDrawing.GElement
 
         public static GRectangle CreateRectangle()
         {
-            GRectangle r = new GRectangle();
-            return r;
+            return new GRectangle();
         }
 
         /// <summary>

@@ -109,7 +109,7 @@ namespace GLib.GDrawing.GElement
          float xr = x + r;
          float yr = y + r;
          //---------------------------------------
-         float rr = (float)(r * 2);
+         float rr = r * 2;
          float dr = x2 - rr;
          float dd = y2 - rr;
          //---------------------------------------
@@ -119,7 +119,7 @@ namespace GLib.GDrawing.GElement
          // that meet at the square corner.
          gPath.StartFigure();
          // RectangleCorners is treated as bit flags, so any mix of corners can be rounded.
-         if (((int)c & (int)RectangleCorners.LeftTop) == (int)RectangleCorners.LeftTop)
+         if ((c & RectangleCorners.LeftTop) == RectangleCorners.LeftTop)
          {
             gPath.AddArc(x, y, rr, rr, 180, 90);
          }
@@ -131,7 +131,7 @@ namespace GLib.GDrawing.GElement
 
          gPath.AddLine(xr, y, x2r, y);
 
-         if (((int)c & (int)RectangleCorners.RightTop) == (int)RectangleCorners.RightTop)
+         if ((c & RectangleCorners.RightTop) == RectangleCorners.RightTop)
          {
             gPath.AddArc(dr, y, rr, rr, 270, 90);
          }
@@ -143,7 +143,7 @@ namespace GLib.GDrawing.GElement
 
          gPath.AddLine(x2, yr, x2, y2r);
 
-         if (((int)c & (int)RectangleCorners.RightBottom) == (int)RectangleCorners.RightBottom)
+         if ((c & RectangleCorners.RightBottom) == RectangleCorners.RightBottom)
          {
             gPath.AddArc(dr, dd, rr, rr, 0, 90);
          }
@@ -155,7 +155,7 @@ namespace GLib.GDrawing.GElement
 
          gPath.AddLine(x2r, y2, xr, y2);
 
-         if (((int)c & (int)RectangleCorners.LeftBottom) == (int)RectangleCorners.LeftBottom)
+         if ((c & RectangleCorners.LeftBottom) == RectangleCorners.LeftBottom)
          {
             gPath.AddArc(x, dd, rr, rr, 90, 90);
          }

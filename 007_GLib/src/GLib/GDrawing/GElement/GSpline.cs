@@ -4,8 +4,7 @@ namespace GLib.GDrawing.GElement
    {
       public static GSpline CreateSpline()
       {
-         GSpline newSpline = new GSpline();
-         return newSpline;
+         return new GSpline();
       }
 
       protected override void DrawPath()

@@ -10,7 +10,7 @@ namespace GLib.GDrawing.GElement
     public class GText : GElementWithCenter
     {
 
-        #region Fileds
+        #region Fields
 
         private Font m_Font;
 
@@ -113,8 +113,7 @@ namespace GLib.GDrawing.GElement
         }
         public static GText CreateText()
         {
-            GText l = new GText();
-            return l;
+            return new GText();
         }
 
         #region Path Maker
@@ -127,20 +126,17 @@ namespace GLib.GDrawing.GElement
         protected override void DrawPath()
         {
             // Empty text leaves the node's font and bounds unchanged.
-            if (this.Text == "" || this.Text == string.Empty)
+            if (this.Text == string.Empty)
             { return; }
 
             Vector3 p = this.ToLocal(m_Center, GCoordinateSystem.Origin);
 
             ((PText)this.WrappedNode).Font = new Font(((PText)this.WrappedNode).Font.Name, (float)(m_Font.Size * m_TextScale), m_Font.Style);
 
-            float width;
-            float height;
             // Bounds are read after the font change so that the text is centred using its new
             // size.
-            RectangleF r = this.WrappedNode.Bounds;
-            width = r.Width;
-            height = this.WrappedNode.Bounds.Height;
+            float width = this.WrappedNode.Bounds.Width;
+            float height = this.WrappedNode.Bounds.Height;
 
             this.WrappedNode.SetBounds((float)(p.X - width / 2), (float)(p.Y - height / 2), width, height);
 
