@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GGraphCore=ZedGraph;
 using GGraphItem = GLib.GGraph.GGraphItem;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -16,37 +15,37 @@ namespace GLib.GGraph
         {
             public GFill(Color color1, Color color2, float angle)
             {
-                this.m_Fill = new GGraphCore.Fill(color1, color2, angle);
+                this.m_Fill = new ZedGraph.Fill(color1, color2, angle);
             }
             public GFill(Brush brush)
             {
-                this.m_Fill = new GGraphCore.Fill(brush);
+                this.m_Fill = new ZedGraph.Fill(brush);
             }
             public GFill(Color color)
             {
-                this.m_Fill = new GGraphCore.Fill(color);
+                this.m_Fill = new ZedGraph.Fill(color);
             }
             public GFill(ColorBlend blend)
             {
-                this.m_Fill = new GGraphCore.Fill(blend);
+                this.m_Fill = new ZedGraph.Fill(blend);
             }
-            internal GGraphCore.Fill WrappedFill
+            internal ZedGraph.Fill WrappedFill
             {
                 get { return this.m_Fill; }
                 set { this.m_Fill = value; }
             }
 
-            private GGraphCore.Fill m_Fill;
+            private ZedGraph.Fill m_Fill;
         }
 
-        internal GGraphCanvas(Graphics g, GGraphCore.ZedGraphControl ctl)
+        internal GGraphCanvas(Graphics g, ZedGraph.ZedGraphControl ctl)
         {
             this.m_Graphics = g;
             this.m_MasterPane = ctl.MasterPane;
             this.m_ZedGraphControl = ctl;
         }
 
-        internal GGraphCore.MasterPane MasterPane
+        internal ZedGraph.MasterPane MasterPane
         {
             get { return this.m_MasterPane; }
             set { this.m_MasterPane = value; }
@@ -114,7 +113,7 @@ namespace GLib.GGraph
         }
 
         private readonly System.Drawing.Graphics m_Graphics;
-        private readonly GGraphCore.ZedGraphControl m_ZedGraphControl;
-        private GGraphCore.MasterPane m_MasterPane;
+        private readonly ZedGraph.ZedGraphControl m_ZedGraphControl;
+        private ZedGraph.MasterPane m_MasterPane;
     }
 }

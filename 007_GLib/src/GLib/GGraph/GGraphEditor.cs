@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using GLib.GGraph ;
-using GGraphCore = ZedGraph ;
 
 namespace GLib.GGraph
 {
@@ -13,7 +12,7 @@ namespace GLib.GGraph
 	internal class GGraphEditor : System.Windows.Forms.UserControl
 	{
 		#region Fields
-		private GGraphCore.ZedGraphControl m_GraphEditor = new GGraphCore.ZedGraphControl() ;
+		private ZedGraph.ZedGraphControl m_ZedGraphControl = new ZedGraph.ZedGraphControl() ;
 		private GGraphCanvas m_GraphCanvas ;
 		private System.ComponentModel.IContainer components ;
 		#endregion
@@ -38,16 +37,16 @@ namespace GLib.GGraph
 		/// </summary>
 		protected void InitializeGraph()
 		{
-			this.m_GraphEditor.Dock = DockStyle.Fill ;
-			this.Controls.Add(this.m_GraphEditor) ;
+			this.m_ZedGraphControl.Dock = DockStyle.Fill ;
+			this.Controls.Add(this.m_ZedGraphControl) ;
 			// CreateGraphics forces the window handle to be created during construction. The
 			// canvas receives this Graphics together with the chart control.
 			Graphics g = this.CreateGraphics() ;
-			this.m_GraphCanvas = new GGraphCanvas(g, this.m_GraphEditor) ;
+			this.m_GraphCanvas = new GGraphCanvas(g, this.m_ZedGraphControl) ;
 			// This runs after the canvas is built, so the chart starts with an empty pane list.
-			this.m_GraphEditor.MasterPane.PaneList.Clear() ;
+			this.m_ZedGraphControl.MasterPane.PaneList.Clear() ;
 			// Hooked on Opening, so the changes below are reapplied every time the menu opens.
-			this.m_GraphEditor.ContextMenuStrip.Opening +=new CancelEventHandler(contextMenuStrip1_Opening) ;
+			this.m_ZedGraphControl.ContextMenuStrip.Opening +=new CancelEventHandler(contextMenuStrip1_Opening) ;
 		}
 		#endregion
 	
@@ -57,7 +56,7 @@ namespace GLib.GGraph
 		/// </summary>
 		private void contextMenuStrip1_Opening(object sender, CancelEventArgs e)
 		{
-			ToolStripItemCollection items = this.m_GraphEditor.ContextMenuStrip.Items ;
+			ToolStripItemCollection items = this.m_ZedGraphControl.ContextMenuStrip.Items ;
 			for (int i = 0; i < items.Count; i++)
 			{
 				if (items[i].Tag.ToString() == "copy")

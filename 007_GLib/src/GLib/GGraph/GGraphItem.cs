@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GGraphCore=ZedGraph;
 using GGraphCanvas=GLib.GGraph.GGraphCanvas;
 using System.Drawing;
 
@@ -186,7 +185,7 @@ namespace GLib.GGraph
                     }
                 }
             }
-            internal GGraphCore.Axis WrappedAxis
+            internal ZedGraph.Axis WrappedAxis
             {
                 set { this.m_WrappedAxis = value; }
             }
@@ -207,7 +206,7 @@ namespace GLib.GGraph
             private double m_MajorStep = Double.MaxValue;
             private double m_MinorStep = Double.MaxValue;
             private bool m_IsMinorStepVisible = true;
-            private GGraphCore.Axis m_WrappedAxis;
+            private ZedGraph.Axis m_WrappedAxis;
         }
 
         /// <summary>
@@ -218,7 +217,7 @@ namespace GLib.GGraph
         {
             public GCurveInfo()
             {
-                this.m_WrappedCurve = new GGraphCore.LineItem("");
+                this.m_WrappedCurve = new ZedGraph.LineItem("");
             }
 
             public bool Visible
@@ -231,7 +230,7 @@ namespace GLib.GGraph
                 get { return this.m_WrappedCurve.Label.Text; }
                 // A fresh label object is made with no font spec, so any styling on the previous
                 // label is dropped.
-                set { this.m_WrappedCurve.Label = new GGraphCore.Label(value, null); }
+                set { this.m_WrappedCurve.Label = new ZedGraph.Label(value, null); }
             }
             /// <summary>
             /// Each read builds a new array; editing it does not change the curve, the setter must
@@ -260,7 +259,7 @@ namespace GLib.GGraph
                 // null array throws.
                 set
                 {
-                    GGraphCore.PointPairList points = new GGraphCore.PointPairList();
+                    ZedGraph.PointPairList points = new ZedGraph.PointPairList();
                     for (int i = 0; i < value.Length; ++i)
                     {
                         points.Add(value[i].X, value[i].Y);
@@ -300,7 +299,7 @@ namespace GLib.GGraph
                 // The cast relies on GSymbolShape values matching the engine's SymbolType numbers
                 // one for one; adding or renumbering a member must keep them aligned.
                 get { return (GSymbolShape)this.m_WrappedCurve.Symbol.Type; }
-                set { this.m_WrappedCurve.Symbol.Type = (GGraphCore.SymbolType)value; }
+                set { this.m_WrappedCurve.Symbol.Type = (ZedGraph.SymbolType)value; }
             }
             public GGraphCanvas.GFill SymbolFill
             {
@@ -317,22 +316,22 @@ namespace GLib.GGraph
                 set { this.m_WrappedCurve.Symbol.Size = (float)value; }
             }
 
-            internal GGraphCore.LineItem WrappedCurve
+            internal ZedGraph.LineItem WrappedCurve
             {
                 get { return this.m_WrappedCurve; }
             }
 
-            private readonly GGraphCore.LineItem m_WrappedCurve;
+            private readonly ZedGraph.LineItem m_WrappedCurve;
             private GGraphCanvas.GFill m_CurveAreaFill;
             private GGraphCanvas.GFill m_SymbolFill;
         }
 
         public GGraphItem()
         {
-            this.m_WrappedGraphPane = new GGraphCore.GraphPane();
+            this.m_WrappedGraphPane = new ZedGraph.GraphPane();
         }
 
-        internal GGraphCore.GraphPane WrappedGraphPane
+        internal ZedGraph.GraphPane WrappedGraphPane
         {
             get { return this.m_WrappedGraphPane; }
             set { this.m_WrappedGraphPane = value; }
@@ -379,7 +378,7 @@ namespace GLib.GGraph
             this.m_WrappedGraphPane.Title.Text = text;
             if (font != null)
             {
-                this.m_WrappedGraphPane.Title.FontSpec = new GGraphCore.FontSpec(font.FontFamily.Name, font.Size, color, font.Bold, font.Italic, font.Underline);
+                this.m_WrappedGraphPane.Title.FontSpec = new ZedGraph.FontSpec(font.FontFamily.Name, font.Size, color, font.Bold, font.Italic, font.Underline);
             }
             this.m_WrappedGraphPane.Title.FontSpec.FontColor = color;
             this.m_WrappedGraphPane.Title.IsVisible = visible;
@@ -390,7 +389,7 @@ namespace GLib.GGraph
         /// </summary>
         public void SetAxisInfo(GAxisInfo info)
         {
-            GGraphCore.Axis axis;
+            ZedGraph.Axis axis;
             if (info.Axis == GGraphAxis.X)
             {
                 axis = this.m_WrappedGraphPane.XAxis;
@@ -410,7 +409,7 @@ namespace GLib.GGraph
             // 180 degree angle of a reversed scale.
             if (info.Font != null)
             {
-                axis.Title.FontSpec = new GGraphCore.FontSpec(info.Font.FontFamily.Name, info.Font.Size, info.Color, info.Font.Bold, info.Font.Italic, info.Font.Underline);
+                axis.Title.FontSpec = new ZedGraph.FontSpec(info.Font.FontFamily.Name, info.Font.Size, info.Color, info.Font.Bold, info.Font.Italic, info.Font.Underline);
                 // A new FontSpec would otherwise show its default border around the axis title.
                 axis.Title.FontSpec.Border.IsVisible = false;
             }
@@ -470,7 +469,7 @@ namespace GLib.GGraph
             this.m_WrappedGraphPane.AxisChange();
         }
 
-        private GGraphCore.GraphPane m_WrappedGraphPane;
+        private ZedGraph.GraphPane m_WrappedGraphPane;
         private GAxisInfo m_XAxis;
         private GAxisInfo m_YAxis;
     }
