@@ -47,8 +47,7 @@ namespace GLib.GDrawing
                 RectangleF union = this.camera.UnionOfLayerFullBounds;
                 PMatrix mcamera = this.camera.ViewMatrix;
                 union = mcamera.Transform(union);
-                RectangleF union2 = this.camera.Bounds;
-                union = RectangleF.Union(union, union2);
+                union = RectangleF.Union(union, this.camera.Bounds);
                 // Reverses GetViewPosition by measuring from the union's near edge.
                 PointF p = new PointF(union.X + x, union.Y + y);
                 p = this.camera.LocalToView(p);

@@ -236,14 +236,14 @@ namespace GLib.GDrawing
             // move events.
             if (m_LastPoint == e.CanvasPosition) return;
             var
-                bse 
+                element 
             =   e.PickedNode.Tag as GLib.GDrawing.GElement.GElementBase;
-            if(bse != null
-                    && !string.IsNullOrEmpty(bse.Tooltip))
+            if(element != null
+                    && !string.IsNullOrEmpty(element.Tooltip))
             {
                 var
                     s
-                =   bse.Tooltip;
+                =   element.Tooltip;
 
                 var p = e.CanvasPosition;
                 p
@@ -257,18 +257,18 @@ namespace GLib.GDrawing
                 }
                 else
                 {
-                    m_Tooltip.Tag = bse;
+                    m_Tooltip.Tag = element;
                     // Owner drawing is enabled only when a brush is set, so ToolTip_Draw always
                     // has a brush to fill with.
-                    m_Tooltip.OwnerDraw = bse.TooltipBrush != null;
+                    m_Tooltip.OwnerDraw = element.TooltipBrush != null;
 
                     // The offset is added to the position. For example, a position of (100.7, 50)
                     // with an offset of (5, 10) shows at (105, 60).
                     m_Tooltip.Show(
                         s
                         , m_ParClt
-                        , (int)e.CanvasPosition.X + bse.TooltipOffset.X
-                        , (int)e.CanvasPosition.Y + bse.TooltipOffset.Y
+                        , (int)e.CanvasPosition.X + element.TooltipOffset.X
+                        , (int)e.CanvasPosition.Y + element.TooltipOffset.Y
                         );
                 }
             }

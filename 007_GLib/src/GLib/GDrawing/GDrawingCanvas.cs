@@ -175,7 +175,7 @@ namespace GLib.GDrawing
             }
          }
 
-         foreach (PNode node in (this).Camera.LayersReference)
+         foreach (PNode node in Camera.LayersReference)
          {
             GLib.GDrawing.GElement.GElementBase item = node.Tag as GLib.GDrawing.GElement.GElementBase;
             if (item != null)
@@ -191,7 +191,7 @@ namespace GLib.GDrawing
          // The layer is attached to the input manager before it goes on the camera, so it handles
          // events as soon as it is visible.
          InputEventManager.AttachLayer(gLayer);
-         (this).Camera.AddLayer(gLayer.WrappedNode as PLayer);
+         Camera.AddLayer(gLayer.WrappedNode as PLayer);
          return gLayer;
       }
 
@@ -251,10 +251,9 @@ namespace GLib.GDrawing
 
          RectangleF drawingBoundingBox = Camera.UnionOfLayerFullBounds;
          {
-            var cameraBounds = Camera.ViewBounds;
             // With an empty drawing the bounds are 0 by 0, and the division gives infinity, so the
             // method stops.
-            double cameraScale = System.Math.Min(cameraBounds.Width / drawingBoundingBox.Width, Camera.ViewBounds.Height / drawingBoundingBox.Height);
+            double cameraScale = System.Math.Min(Camera.ViewBounds.Width / drawingBoundingBox.Width, Camera.ViewBounds.Height / drawingBoundingBox.Height);
             if (double.IsNaN(cameraScale) || double.IsInfinity(cameraScale))
             {
                return;

@@ -16,11 +16,11 @@ namespace GLib.GDrawing
     /// </summary>
     public class GInputEventManager
     {
-        readonly GSnapshoptManager m_SnapshoptManager;
+        readonly GSnapshotManager m_SnapshotManager;
         readonly PBasicInputEventHandler m_CanvasPanEventHandler;
 
-        readonly GNodeDragHandler m_NodeDrageHandler;
-        readonly GSelectionEventHandler m_SlectionEventHandler;
+        readonly GNodeDragHandler m_NodeDragHandler;
+        readonly GSelectionEventHandler m_SelectionEventHandler;
         readonly GTipEventHandler m_TipEventHandler;
         readonly PBasicInputEventHandler m_ZoomEventHandler;
         GDrawingCanvas m_Canvas;
@@ -65,10 +65,10 @@ namespace GLib.GDrawing
             // this property.
             this.Canvas = canvas;
             //=======================================================
-            m_SnapshoptManager = new GSnapshoptManager();
+            m_SnapshotManager = new GSnapshotManager();
             // Removing before adding keeps the snapshot handler from being registered twice.
-            Canvas.RemoveInputEventListener(m_SnapshoptManager.SnapshotEventHandler);
-            Canvas.AddInputEventListener(m_SnapshoptManager.SnapshotEventHandler);
+            Canvas.RemoveInputEventListener(m_SnapshotManager.SnapshotEventHandler);
+            Canvas.AddInputEventListener(m_SnapshotManager.SnapshotEventHandler);
             // The canvas's own pan and zoom handlers are removed so that only the manager's
             // replacements answer those gestures.
             Canvas.RemoveInputEventListener(Canvas.PanEventHandler);
@@ -78,10 +78,10 @@ namespace GLib.GDrawing
             m_ZoomEventHandler = new GCanvasZoomEventHandler(this);
             Canvas.AddInputEventListener(m_ZoomEventHandler);
             //=======================================================
-            m_NodeDrageHandler = new GNodeDragHandler(this);
-            Canvas.Layer.AddInputEventListener(m_NodeDrageHandler);
+            m_NodeDragHandler = new GNodeDragHandler(this);
+            Canvas.Layer.AddInputEventListener(m_NodeDragHandler);
             // The layer serves both as the selection's parent and as the node it listens on.
-            m_SlectionEventHandler = new GSelectionEventHandler(this, Canvas.Layer, Canvas.Layer);
+            m_SelectionEventHandler = new GSelectionEventHandler(this, Canvas.Layer, Canvas.Layer);
             //=======================================================
             m_TipEventHandler = new GTipEventHandler(this, canvas);
             Canvas.Camera.AddInputEventListener(m_TipEventHandler);
@@ -95,8 +95,8 @@ namespace GLib.GDrawing
             // The tip handler on the camera sees every event in normal, pan and zoom mode and takes
             // none in selection or snapshot mode, so it forwards the first three and the selection
             // and snapshot handlers their own: each event reaches the public delegates once.
-            LinkwithListener(m_SlectionEventHandler);
-            LinkwithListener(m_SnapshoptManager.SnapshotEventHandler);
+            LinkwithListener(m_SelectionEventHandler);
+            LinkwithListener(m_SnapshotManager.SnapshotEventHandler);
 
             LinkwithListener(m_TipEventHandler);
         }
@@ -284,7 +284,7 @@ namespace GLib.GDrawing
         /// </summary>
         public void UnselectAll()
         {
-            m_SlectionEventHandler.UnselectAll();
+            m_SelectionEventHandler.UnselectAll();
         }
 
 
@@ -297,10 +297,10 @@ namespace GLib.GDrawing
             {
                 // This handler is always set in the constructor, so the null branch is not reached
                 // after construction.
-                if (m_SlectionEventHandler != null)
+                if (m_SelectionEventHandler != null)
                 {
                     List<GElementBase> cl = new List<GElementBase>();
-                    PNodeList nl = m_SlectionEventHandler.Selection;
+                    PNodeList nl = m_SelectionEventHandler.Selection;
                     foreach (PNode n in nl)
                     {
                         // Selected nodes whose Tag is not a GElementBase are left out, so the
@@ -325,11 +325,11 @@ namespace GLib.GDrawing
         {
             get
             {
-                return m_SnapshoptManager.MemoryImage;
+                return m_SnapshotManager.MemoryImage;
             }
             set
             {
-                m_SnapshoptManager.MemoryImage = value;
+                m_SnapshotManager.MemoryImage = value;
             }
         }
 
@@ -388,7 +388,7 @@ namespace GLib.GDrawing
         {
             Canvas.Cursor = m_NormalCursor;
             //这里要将当前选择的目标去掉
-            m_SlectionEventHandler.UnselectAll();
+            m_SelectionEventHandler.UnselectAll();
 
             SetListener(GInputEventMode.Normal);
         }
@@ -424,7 +424,7 @@ namespace GLib.GDrawing
         /// </summary>
         private void FinishSnapshotMode()
         {
-            m_SnapshoptManager.FinishSnapshotMode();
+            m_SnapshotManager.FinishSnapshotMode();
             Canvas.Cursor = m_NormalCursor;
             SetListener(GInputEventMode.Normal);
         }
@@ -445,34 +445,34 @@ namespace GLib.GDrawing
             }
             if (mode == GInputEventMode.Selection)
             {
-                Canvas.AddInputEventListener(m_SlectionEventHandler);
+                Canvas.AddInputEventListener(m_SelectionEventHandler);
             }
             if (mode == GInputEventMode.Snapshot)
             {
                 // The snapshot manager receives the canvas only at this point, just before
                 // snapshot mode starts.
-                m_SnapshoptManager.Canvas = Canvas;
-                m_SnapshoptManager.StartSnapshotMode();
+                m_SnapshotManager.Canvas = Canvas;
+                m_SnapshotManager.StartSnapshotMode();
             }
 
             if (mode == GInputEventMode.Normal)
             {
                 foreach (PLayer l in Canvas.Camera.LayersReference)
                 {
-                    l.AddInputEventListener(m_NodeDrageHandler);
+                    l.AddInputEventListener(m_NodeDragHandler);
                 }
             }
         }
         void SuspendAllListeners()
         {
-            Canvas.RemoveInputEventListener(m_SnapshoptManager.SnapshotEventHandler);
+            Canvas.RemoveInputEventListener(m_SnapshotManager.SnapshotEventHandler);
             Canvas.RemoveInputEventListener(m_CanvasPanEventHandler);
             Canvas.RemoveInputEventListener(m_ZoomEventHandler);
             foreach (PLayer l in Canvas.Camera.LayersReference)
             {
-                l.RemoveInputEventListener(m_NodeDrageHandler);
+                l.RemoveInputEventListener(m_NodeDragHandler);
             }
-            Canvas.RemoveInputEventListener(m_SlectionEventHandler);
+            Canvas.RemoveInputEventListener(m_SelectionEventHandler);
 
         }
 
@@ -516,9 +516,9 @@ namespace GLib.GDrawing
             m_NormalCursor = Cursors.Default;
             m_PanCursor = Cursors.Hand;
             m_SnapshotCursor = Cursors.Cross;
-            System.Reflection.Assembly asembly = System.Reflection.Assembly.GetExecutingAssembly();
+            System.Reflection.Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
 
-            System.IO.Stream curStrm = asembly.GetManifestResourceStream("GLib.Zoom.cur");
+            System.IO.Stream curStrm = assembly.GetManifestResourceStream("GLib.Zoom.cur");
             if (curStrm != null)
             {
                 m_ZoomCursor = new System.Windows.Forms.Cursor(curStrm);
@@ -532,10 +532,10 @@ namespace GLib.GDrawing
         internal void AttachLayer(GElement.GLayer layer)
         {
 
-            layer.AddInputEventListener(m_NodeDrageHandler);
-            PNodeList pl = m_SlectionEventHandler.SelectableParents;
+            layer.AddInputEventListener(m_NodeDragHandler);
+            PNodeList pl = m_SelectionEventHandler.SelectableParents;
             pl.Add(layer.WrappedNode);
-            m_SlectionEventHandler.SelectableParents = pl;
+            m_SelectionEventHandler.SelectableParents = pl;
         }
 
         internal float CurrentClientCameraScale

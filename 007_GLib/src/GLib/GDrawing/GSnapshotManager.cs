@@ -11,14 +11,14 @@ namespace GLib.GDrawing
 	/// rectangle on the canvas layer and the handler on the canvas; finishing takes them off and
 	/// keeps the part of the canvas inside the rectangle in MemoryImage.
 	/// </summary>
-	internal class GSnapshoptManager
+	internal class GSnapshotManager
 	{
 		private readonly GSnapshotEventHandler m_SnapshotEventHandler = new GSnapshotEventHandler();
 		private readonly PPath m_Rectangle = new PPath();
 		private GDrawingCanvas m_Canvas;
 		private Bitmap m_MemoryImage;
 
-		public GSnapshoptManager()
+		public GSnapshotManager()
 		{
 			m_Rectangle.Pickable = false;
 			m_SnapshotEventHandler.SetRectangle(m_Rectangle);
