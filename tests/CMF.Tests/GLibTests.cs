@@ -138,7 +138,7 @@ namespace CMF.Tests
             Assert.Equal("GGraphEditor", editor.Controls.Cast<Control>().Single().GetType().Name);
             GGraphCanvas graphs = editor.GraphCanvas;
             GGraphItem item = graphs.CreateGraphItem();
-            var curve = new GGraphItem.GCurveInfo { Lable = "deflection", CurveColor = Color.Red };
+            var curve = new GGraphItem.GCurveInfo { Label = "deflection", CurveColor = Color.Red };
             curve.Data = new[] { new Vector3(0, 0), new Vector3(2, 4), new Vector3(4, 1) };
             item.AddCurve(curve);
             item.SetAxisInfo(new GGraphItem.GAxisInfo { Axis = GGraphItem.GGraphAxis.X, Text = "Span", MaxScale = 5 });

@@ -247,7 +247,7 @@ namespace GLib.GDrawing
             return;
          }
 
-         RefreshFixedHightTexts();
+         RefreshFixedHeightTexts();
 
          RectangleF drawingBoundingBox = Camera.UnionOfLayerFullBounds;
          {
@@ -298,7 +298,7 @@ namespace GLib.GDrawing
 
          var oldDrawingBoundingBox = drawingBoundingBox;
 
-         RefreshFixedHightTexts();
+         RefreshFixedHeightTexts();
          var newDrawingBoundingBox = Camera.UnionOfLayerFullBounds;
          
          // Compares larger to smaller, so growth and shrinkage are treated alike.
@@ -313,7 +313,7 @@ namespace GLib.GDrawing
       /// Sets each fixed-height text's scale to 1/ViewScale, so it keeps its on-screen size. For
       /// example, at a view scale of 4 a text is drawn at 0.25.
       /// </summary>
-      public void RefreshFixedHightTexts()
+      public void RefreshFixedHeightTexts()
       {
          if (ClientSize.Width == 0 || ClientSize.Height == 0)
          {

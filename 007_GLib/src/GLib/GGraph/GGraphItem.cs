@@ -225,7 +225,7 @@ namespace GLib.GGraph
                 get { return this.m_WrappedCurve.IsVisible; }
                 set { this.m_WrappedCurve.IsVisible = value; }
             }
-            public String Lable
+            public String Label
             {
                 get { return this.m_WrappedCurve.Label.Text; }
                 // A fresh label object is made with no font spec, so any styling on the previous
@@ -336,11 +336,11 @@ namespace GLib.GGraph
             get { return this.m_WrappedGraphPane; }
             set { this.m_WrappedGraphPane = value; }
         }
-        public GGraphCanvas.GFill Backgorund
+        public GGraphCanvas.GFill Background
         {
             set { this.m_WrappedGraphPane.Fill = value.WrappedFill; }
         }
-        public GGraphCanvas.GFill ChartBackgorund
+        public GGraphCanvas.GFill ChartBackground
         {
             set { this.m_WrappedGraphPane.Chart.Fill = value.WrappedFill; }
         }

@@ -200,7 +200,7 @@ namespace GLib.GDrawing.GElement
                 // in this node's local frame, in graphic units.
                 m_Bounds.SetCenter(GraphicToInputUnit(new Vector3(PUtil.CenterOfRectangle(uob))), GCoordinateSystem.Local);
                 m_Bounds.SetDimensions(GraphicToInputUnit(uob.Width), GraphicToInputUnit(uob.Height));
-                m_Bounds.Transparant = true;
+                m_Bounds.Transparent = true;
                 m_Bounds.Pickable = false;
                 m_Bounds.ReDraw();
             }
@@ -1263,7 +1263,7 @@ namespace GLib.GDrawing.GElement
             }
         }
 
-        public virtual bool Transparant
+        public virtual bool Transparent
         {
             get { return WrappedNode.Brush == Brushes.Transparent ? true : false; }
             // Turning transparency off always sets a white brush, so any earlier brush is lost.

@@ -46,7 +46,7 @@ namespace GLib.GDrawing.GElement
         /// <summary>
         /// True when the text node is not constrained to the width of its text.
         /// </summary>
-        public bool WarpText
+        public bool WrapText
         {
             get
             {
