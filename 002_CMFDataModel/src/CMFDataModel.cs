@@ -33,7 +33,7 @@ namespace CMFDataModel
         public double Def_TotalLimit { get; set; }
         public double Def_TotalAbsoluteLimit { get; set; }
         public LorvaraCMFFireDesignMethod FireDesignMethod { get; set; }
-        public LorvaraCMFShearDesignMethod ShearDsignMethod { get; set; }
+        public LorvaraCMFShearDesignMethod ShearDesignMethod { get; set; }
         public double FireResistancePeriod { get; set; }
         public double ProportionOfLiveLoad { get; set; }
         public double NaturalFrqLimit { get; set; }
@@ -208,12 +208,12 @@ namespace CMFDataModel
             }
         }
 
-        public double LiveComponenet
+        public double LiveComponent
         {
             get { return _liveComponent; }
             set { 
                 _liveComponent = value;
-                OnPropertyChanged(CMFShared.LorvaraReflectProUtil.GetProName<LorvaraCMFLoad>(s => s.LiveComponenet));
+                OnPropertyChanged(CMFShared.LorvaraReflectProUtil.GetProName<LorvaraCMFLoad>(s => s.LiveComponent));
             }
         }
 
@@ -249,7 +249,7 @@ namespace CMFDataModel
             UDLLoadingData = new LorvaraCMFUDLLoadingData();
             ProfileData = new LorvaraCMFProfileData();
             SlabData = new LorvaraCMFSlabData();
-            StutData = new LorvaraCMFStudData();
+            StudData = new LorvaraCMFStudData();
             BarData = new LorvaraCMFBarData();
             ReinforcementData = new LorvaraCMFReinforcementData();
             DesignSettings = new LorvaraCMFDesignSettings();
@@ -286,7 +286,7 @@ namespace CMFDataModel
         public LorvaraCMFLocale Locale { get; set; }
         public LorvaraCMFDesignCode DesignCode { get; set; }
         public LorvaraCMFBarData BarData { get; set; }
-        public LorvaraCMFStudData StutData { get; set; }
+        public LorvaraCMFStudData StudData { get; set; }
         public LorvaraCMFProfileData ProfileData { get; set; }
         public LorvaraCMFSpanData SpanData { get; set; }
         public LorvaraCMFSlabData SlabData { get; set; }
@@ -461,7 +461,7 @@ namespace CMFDataModel
 
         public static bool IsStudApplicable(this LorvaraCMFModelData model)
         {
-            return model.StutData.Diameter != LorvaraCMFStudDiameter.None;
+            return model.StudData.Diameter != LorvaraCMFStudDiameter.None;
         }
 
         public static bool IsBarApplicable(this LorvaraCMFModelData model)
@@ -536,19 +536,19 @@ namespace CMFDataModel
 
             foreach (LorvaraCMFParallelLoad addLoad in model.AdditionalParallelLoads)
             {
-                if (addLoad.SuperDeadComponent != 0 || addLoad.LiveComponenet != 0)
+                if (addLoad.SuperDeadComponent != 0 || addLoad.LiveComponent != 0)
                     return true;
             }
             
             foreach (LorvaraCMFPerpendicularLoad addLoad in model.AdditionalPerpendicularLoads)
             {
-                if (addLoad.SuperDeadComponent != 0 || addLoad.LiveComponenet != 0)
+                if (addLoad.SuperDeadComponent != 0 || addLoad.LiveComponent != 0)
                     return true;
             }
 
             foreach (LorvaraCMFPointLoad addLoad in model.AdditionalPointLoads)
             {
-                if (addLoad.SuperDeadComponent != 0 || addLoad.LiveComponenet != 0)
+                if (addLoad.SuperDeadComponent != 0 || addLoad.LiveComponent != 0)
                     return true;
             }
 

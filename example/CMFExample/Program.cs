@@ -125,8 +125,8 @@ namespace CMFExample
             m.BarData.Diameter = ec ? LorvaraCMFBarDiameter._12 : LorvaraCMFBarDiameter.None;
             m.BarData.Yield = 500;
             m.BarData.AxisDistance = 40;
-            m.StutData.StudAccount = LorvaraCMFAccountForStud.No;
-            m.StutData.Diameter = LorvaraCMFStudDiameter.None;
+            m.StudData.StudAccount = LorvaraCMFAccountForStud.No;
+            m.StudData.Diameter = LorvaraCMFStudDiameter.None;
 
             m.UDLLoadingData.ImposedLoad = 3.5;
             m.UDLLoadingData.CeilingServices = 0.5;
@@ -139,7 +139,7 @@ namespace CMFExample
             LorvaraCMFDesignSettings d = m.DesignSettings;
             d.FireDesignMethod = ec ? LorvaraCMFFireDesignMethod.MeshDeck : LorvaraCMFFireDesignMethod.Simple;
             d.FireResistancePeriod = 60;
-            d.ShearDsignMethod = LorvaraCMFShearDesignMethod.mk;
+            d.ShearDesignMethod = LorvaraCMFShearDesignMethod.mk;
             d.NaturalFrqLimit = 5;
             d.Psf_Dead = ec ? 1.35 : 1.4;
             d.Psf_Live = ec ? 1.5 : 1.6;
@@ -157,9 +157,9 @@ namespace CMFExample
                 d.BuildingCategory = LorvaraCMFBuildingCategory.Office;
 
             m.ApplyAddLoading = true;
-            m.AdditionalParallelLoads.Add(new LorvaraCMFParallelLoad { Name = "Wall", SuperDeadComponent = 2.0, LiveComponenet = 0, Width = 200, Thickness = 0, StartDistance = 0, EndDistance = 3000 });
-            m.AdditionalPerpendicularLoads.Add(new LorvaraCMFPerpendicularLoad { Name = "Partition", SuperDeadComponent = 1.0, LiveComponenet = 0.5, Width = 100, Thickness = 0, Location = 1500 });
-            m.AdditionalPointLoads.Add(new LorvaraCMFPointLoad { Name = "Plant", SuperDeadComponent = 5.0, LiveComponenet = 2.0, Width = 300, Length = 300, Thickness = 50, Location = 1000 });
+            m.AdditionalParallelLoads.Add(new LorvaraCMFParallelLoad { Name = "Wall", SuperDeadComponent = 2.0, LiveComponent = 0, Width = 200, Thickness = 0, StartDistance = 0, EndDistance = 3000 });
+            m.AdditionalPerpendicularLoads.Add(new LorvaraCMFPerpendicularLoad { Name = "Partition", SuperDeadComponent = 1.0, LiveComponent = 0.5, Width = 100, Thickness = 0, Location = 1500 });
+            m.AdditionalPointLoads.Add(new LorvaraCMFPointLoad { Name = "Plant", SuperDeadComponent = 5.0, LiveComponent = 2.0, Width = 300, Length = 300, Thickness = 50, Location = 1000 });
 
             m.AnalysisOutput = CreateAnalysisOutput(ec, doubleSpan);
             m.AnalysisStatus = LorvaraCMFAnalysisStatus.PASS;

@@ -50,7 +50,7 @@ namespace CMF.Tests
 
             model.ProfileData.PermanentShuttering = LorvaraCMFPermanentShuttering.Yes;
             Assert.False(model.IsLoadingDataApplicable());
-            model.StutData.Diameter = LorvaraCMFStudDiameter.None;
+            model.StudData.Diameter = LorvaraCMFStudDiameter.None;
             model.BarData.Diameter = LorvaraCMFBarDiameter._12;
             Assert.False(model.IsStudApplicable());
             Assert.True(model.IsBarApplicable());
@@ -64,7 +64,7 @@ namespace CMF.Tests
             model.AdditionalPointLoads.Add(load);
             model.ApplyAddLoading = true;
             Assert.False(model.HasAppliedAddLoads());
-            load.LiveComponenet = 1.5;
+            load.LiveComponent = 1.5;
             Assert.True(model.HasAppliedAddLoads());
             model.ApplyAddLoading = false;
             Assert.False(model.HasAppliedAddLoads());

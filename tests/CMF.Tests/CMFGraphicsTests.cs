@@ -31,7 +31,7 @@ namespace CMF.Tests
             model.ReinforcementData.MeshLayer = LorvaraCMFMeshLayer.Single;
             model.ReinforcementData.MeshCover = 30;
             model.BarData.Diameter = LorvaraCMFBarDiameter.None;
-            model.AdditionalParallelLoads.Add(new LorvaraCMFParallelLoad() { Name = "P1", Width = 300, StartDistance = 500, EndDistance = 2500, LiveComponenet = 1 });
+            model.AdditionalParallelLoads.Add(new LorvaraCMFParallelLoad() { Name = "P1", Width = 300, StartDistance = 500, EndDistance = 2500, LiveComponent = 1 });
             return model;
         }
 

@@ -49,12 +49,12 @@ namespace CMF.Tests
             m.ReinforcementData.MeshType = LorvaraCMFMeshType.A193;
             m.ReinforcementData.MeshLayer = LorvaraCMFMeshLayer.Single;
             m.BarData.Diameter = LorvaraCMFBarDiameter.None;
-            m.StutData.StudAccount = LorvaraCMFAccountForStud.No;
+            m.StudData.StudAccount = LorvaraCMFAccountForStud.No;
             m.DesignSettings.FireDesignMethod = LorvaraCMFFireDesignMethod.MeshDeck;
-            m.DesignSettings.ShearDsignMethod = LorvaraCMFShearDesignMethod.mk;
+            m.DesignSettings.ShearDesignMethod = LorvaraCMFShearDesignMethod.mk;
             m.DesignSettings.BuildingCategory = LorvaraCMFBuildingCategory.Office;
             m.ApplyAddLoading = true;
-            m.AdditionalPointLoads.Add(new LorvaraCMFPointLoad { Name = "Plant", SuperDeadComponent = 5, LiveComponenet = 2, Width = 300, Length = 300, Location = 1000 });
+            m.AdditionalPointLoads.Add(new LorvaraCMFPointLoad { Name = "Plant", SuperDeadComponent = 5, LiveComponent = 2, Width = 300, Length = 300, Location = 1000 });
             m.AnalysisOutput = Output(doubleSpan);
             return m;
         }

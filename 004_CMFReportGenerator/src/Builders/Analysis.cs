@@ -62,7 +62,7 @@ namespace CMFReportGenerator.Builders
             var othTable = new LorvaraCMFCommonTable();
             othTable.ColWidths = new double[] { 2.25, 2.25 };
             reportGenerator.AddCommonTable(othTable);
-            othTable.AddRow("Longitudinal Shear Method", model.DesignSettings.ShearDsignMethod.Label);
+            othTable.AddRow("Longitudinal Shear Method", model.DesignSettings.ShearDesignMethod.Label);
             othTable.AddRow("Natural frequency limit", string.Format("{0} Hz", model.DesignSettings.NaturalFrqLimit));
             // Psi factors exist only for the Eurocode category, so the row is added only for
             // Eurocode.

@@ -61,7 +61,7 @@ namespace CMFReportGenerator.Builders
                 plTable.AddRow("Name", permanent, variable, "Width   (mm)", "Finishes Thk. (mm)", "Start Distance (mm)", "End Distance (mm)");
 
                 foreach (var pl in model.AdditionalParallelLoads)
-                    plTable.AddRow(pl.Name, pl.SuperDeadComponent.ToString(), pl.LiveComponenet.ToString(), pl.Width.ToString(), pl.Thickness.ToString(), pl.StartDistance.ToString(), pl.EndDistance.ToString());
+                    plTable.AddRow(pl.Name, pl.SuperDeadComponent.ToString(), pl.LiveComponent.ToString(), pl.Width.ToString(), pl.Thickness.ToString(), pl.StartDistance.ToString(), pl.EndDistance.ToString());
             }
             else
             {
@@ -78,7 +78,7 @@ namespace CMFReportGenerator.Builders
 
                 loadTable.AddRow("Name", permanent, variable, "Width   (mm)", "Finishes Thk. (mm)", "Location (mm)", "");
                 foreach (var pl in model.AdditionalPerpendicularLoads)
-                    loadTable.AddRow(pl.Name, pl.SuperDeadComponent.ToString(), pl.LiveComponenet.ToString(), pl.Width.ToString(), pl.Thickness.ToString(), pl.Location.ToString(), "");
+                    loadTable.AddRow(pl.Name, pl.SuperDeadComponent.ToString(), pl.LiveComponent.ToString(), pl.Width.ToString(), pl.Thickness.ToString(), pl.Location.ToString(), "");
             }
             else
             {
@@ -98,7 +98,7 @@ namespace CMFReportGenerator.Builders
 
                 plTable.AddRow("Name", permanent, variable, "Width   (mm)", "Length (mm)", "Finishes Thk. (mm)", "Location (mm)");
                 foreach (var pl in model.AdditionalPointLoads)
-                    plTable.AddRow(pl.Name, pl.SuperDeadComponent.ToString(), pl.LiveComponenet.ToString(), pl.Width.ToString(), pl.Length.ToString(), pl.Thickness.ToString(), pl.Location.ToString());
+                    plTable.AddRow(pl.Name, pl.SuperDeadComponent.ToString(), pl.LiveComponent.ToString(), pl.Width.ToString(), pl.Length.ToString(), pl.Thickness.ToString(), pl.Location.ToString());
             }
             else
             {

@@ -69,7 +69,7 @@ namespace CMFReportGenerator.Builders
 
             // The m-k method reports the Mr and Kr coefficients, with Kr to six decimals; any
             // other method reports a single Tau value.
-            if (model.DesignSettings.ShearDsignMethod == LorvaraCMFShearDesignMethod.mk)
+            if (model.DesignSettings.ShearDesignMethod == LorvaraCMFShearDesignMethod.mk)
                 tbl.AddRow("Shear bond coefficient, Mr", string.Format("{0}", LorvaraReportHelper.FM(analysisOutput.ShearBondCoeff)), "Shear bond coefficient, Kr", string.Format("{0:0.000000}", analysisOutput.DeckKr));
             else
                 tbl.AddRow("Shear bond coefficient, Tau", string.Format("{0}", LorvaraReportHelper.FM(analysisOutput.ShearBondCoeff)), "", "");

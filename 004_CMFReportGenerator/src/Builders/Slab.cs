@@ -67,15 +67,15 @@ namespace CMFReportGenerator.Builders
             }
 
             // With end anchorage not accounted for, the stud count and diameter print as N/A.
-            if (model.StutData.StudAccount == false)
+            if (model.StudData.StudAccount == false)
             {
                 slabDetTable.AddRow("Account for End Anchorage", "No", "Number of Studs per Rib", "N/A");
                 slabDetTable.AddRow("Stud Diameter", "N/A", "", "");
             }
             else
             {
-                slabDetTable.AddRow("Account for End Anchorage", "Yes", "Number of Studs per Rib", string.Format("{0}", model.StutData.Num));
-                slabDetTable.AddRow("Stud Diameter", string.Format("{0} mm", model.StutData.Diameter));
+                slabDetTable.AddRow("Account for End Anchorage", "Yes", "Number of Studs per Rib", string.Format("{0}", model.StudData.Num));
+                slabDetTable.AddRow("Stud Diameter", string.Format("{0} mm", model.StudData.Diameter));
             }
 
             slabDetTable.AddRow("Screed Depth", string.Format("{0} mm", model.UDLLoadingData.ScreedDepth), "Screed Density", string.Format("{0} kg/m³", model.UDLLoadingData.ScreedDensity));
