@@ -5,7 +5,7 @@ using System.Drawing.Imaging;
 namespace GLib.GDrawing.GElement
 {
 	/// <summary>
-	/// LayerWrapper is a wrapper class of PLayer (from PrefusGraph),it also provide enhanced functions.
+	/// GLayer is a wrapper class of PLayer (from GCore),it also provide enhanced functions.
 	/// </summary>
 	public class GLayer : GElementBase
 	{

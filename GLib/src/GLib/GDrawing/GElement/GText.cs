@@ -5,7 +5,7 @@ using GCore.Nodes;
 namespace GLib.GDrawing.GElement
 {
     /// <summary>
-    /// LabelElement is a derived class from GElement, It represent a Text string
+    /// GText is a derived class from GElementWithCenter, It represent a Text string
     /// </summary>
     public class GText : GElementWithCenter
     {
